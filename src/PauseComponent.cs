@@ -1,0 +1,9 @@
+using UnityEngine;
+
+class PauseComponent : MonoBehaviour
+{
+    public void Pause(bool val)
+    {
+        gameObject.active = !val;
+    }
+}
