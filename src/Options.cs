@@ -14,6 +14,8 @@ public class Options {
 			 * 2 = scale
 			 * 3 = offset
 			 */ 
+			public const int Acc = 0, MaxX = 1, MaxY = 2, Deadzone = 3;
+
 			private int _id;
 			/// <summary>
 			/// Two steering sets, each holding four values laid out as in the comment above.
@@ -169,6 +171,8 @@ public class Options {
 				return true;
 			}
 		}
+
+		public enum PlayerAction { Movement, Rotation }
 
 		public bool _initialized = false;
 
