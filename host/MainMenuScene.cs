@@ -96,7 +96,7 @@ static partial class Scenes
 		controls.SetToDefault = Make.Button("SetToDefault", controlsObject, "SET TO DEFAULT");
 		controls.SetControlType = Make.Button("SetControlType", controlsObject, "SELECT");
 
-		GameObject firstObject = Make.Obj("FirstController", controlsObject);
+		GameObject firstObject = Make.Obj("FirstController", parent);
 		firstObject.AddComponent<UIPanel>();
 		EZFirstController first = firstObject.AddComponent<EZFirstController>();
 		first.PlacementContainers = Make.Containers(firstObject, 1);
@@ -111,7 +111,7 @@ static partial class Scenes
 		first.LStick = Make.Button("LStick", firstObject, "LEFT STICK");
 		first.RStick = Make.Button("RStick", firstObject, "RIGHT STICK");
 
-		GameObject xperiaObject = Make.Obj("XperiaController", controlsObject);
+		GameObject xperiaObject = Make.Obj("XperiaController", parent);
 		xperiaObject.AddComponent<UIPanel>();
 		EZXperiaController xperia = xperiaObject.AddComponent<EZXperiaController>();
 		xperia.PlacementContainers = Make.Containers(xperiaObject, 1);

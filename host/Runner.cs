@@ -199,7 +199,7 @@ public class Runner
 	bool Pointer(string command, string[] args)
 	{
 		GameObject go = args.Length > 0 ? GameObject.Find(args[0]) : null;
-		AutoSpriteControlBase control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
+		IUIObject control = go == null ? null : (IUIObject)go.GetComponent<AutoSpriteControlBase>() ?? go.GetComponent<UIPanel>();
 		if (control == null)
 		{
 			output("No control " + (args.Length > 0 ? args[0] : string.Empty) + " on screen");
@@ -229,7 +229,8 @@ public class Runner
 		StringBuilder screen = new StringBuilder("scene " + Engine.LoadedLevel);
 		foreach (Component c in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 		{
-			if (!UIManager.IsShown(c))
+			// The menus move a control 1000 units away to take it off the screen.
+			if (!UIManager.IsShown(c) || c.transform.position.magnitude > 500f)
 				continue;
 			SpriteText text = c as SpriteText;
 			UISlider slider = c as UISlider;

@@ -59,6 +59,7 @@ public class EZCreditsMenu : MonoBehaviour
 	public void Init()
 	{
 		backButton.AddInputDelegate(new EZInputDelegate(ClickBackCredits));
+		creditsPanel.AddInputDelegate(new EZInputDelegate(CreditsGrab));
 		startPositionY = creditsRoller.transform.position.y;
 	}
 	public EZMainMenuController.MainMenuState CreditsUpdate(float timeDelta) 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// A control: a component that takes pointer input through its input delegates, can be hidden and
 /// disabled, has a colour and may carry a SpriteText child for its text.
 /// </summary>
-public class AutoSpriteControlBase : MonoBehaviour
+public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 {
 	/// <summary>While false the control ignores pointer input.</summary>
 	public bool controlIsEnabled = true;

@@ -38,3 +38,9 @@ public struct POINTER_INFO
 /// Called with each pointer event a control accepts.
 /// </summary>
 public delegate void EZInputDelegate(ref POINTER_INFO ptr);
+
+// What the host's pointer can act on: a control, or a panel that takes input delegates.
+public interface IUIObject
+{
+	void OnInput(ref POINTER_INFO ptr);
+}

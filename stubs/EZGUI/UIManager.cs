@@ -24,7 +24,7 @@ public class UIManager
 		public bool dragged;
 	}
 
-	private Dictionary<AutoSpriteControlBase, Pointer> pointers = new Dictionary<AutoSpriteControlBase, Pointer>();
+	private Dictionary<IUIObject, Pointer> pointers = new Dictionary<IUIObject, Pointer>();
 
 	public static UIManager instance
 	{
@@ -41,7 +41,7 @@ public class UIManager
 	/// <summary>
 	/// The screen point where the host's pointer meets a control: the middle of the screen.
 	/// </summary>
-	private static Vector3 ScreenPoint(AutoSpriteControlBase c)
+	private static Vector3 ScreenPoint(IUIObject c)
 	{
 		return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
 	}
@@ -50,7 +50,7 @@ public class UIManager
 	/// Puts a pointer down on the control: a PRESS at its screen point. Returns whether the control
 	/// took the event (active, shown and enabled).
 	/// </summary>
-	public bool Press(AutoSpriteControlBase c)
+	public bool Press(IUIObject c)
 	{
 		Pointer p = new Pointer();
 		p.origPos = ScreenPoint(c);
@@ -64,7 +64,7 @@ public class UIManager
 	/// farther than dragThreshold from the press point marks the touch as dragged. Presses first
 	/// when no pointer is held on the control.
 	/// </summary>
-	public bool Drag(AutoSpriteControlBase c, float dx, float dy)
+	public bool Drag(IUIObject c, float dx, float dy)
 	{
 		Pointer p;
 		if (!pointers.TryGetValue(c, out p))
@@ -85,7 +85,7 @@ public class UIManager
 	/// Lets go of the control's pointer: a TAP when it was never dragged past dragThreshold, else a
 	/// RELEASE. Presses first when no pointer is held on the control.
 	/// </summary>
-	public bool Release(AutoSpriteControlBase c)
+	public bool Release(IUIObject c)
 	{
 		Pointer p;
 		if (!pointers.TryGetValue(c, out p))
@@ -101,7 +101,7 @@ public class UIManager
 	/// <summary>
 	/// Press then Release: a PRESS and a TAP.
 	/// </summary>
-	public bool Tap(AutoSpriteControlBase c)
+	public bool Tap(IUIObject c)
 	{
 		Press(c);
 		return Release(c);
@@ -136,19 +136,20 @@ public class UIManager
 		return true;
 	}
 
-	private bool Send(AutoSpriteControlBase c, POINTER_INFO.INPUT_EVENT evt, Pointer p, Vector3 delta)
+	private bool Send(IUIObject c, POINTER_INFO.INPUT_EVENT evt, Pointer p, Vector3 delta)
 	{
 		if (c == null)
 		{
 			return false;
 		}
-		bool accepted = c.AcceptsInput();
+		AutoSpriteControlBase control = c as AutoSpriteControlBase;
+		bool accepted = control == null ? UIManager.IsShown((Component)c) : control.AcceptsInput();
 		POINTER_INFO ptr = new POINTER_INFO();
 		ptr.evt = evt;
 		ptr.devicePos = p.devicePos;
 		ptr.origPos = p.origPos;
 		ptr.inputDelta = delta;
-		ptr.targetObj = c;
+		ptr.targetObj = control;
 		c.OnInput(ref ptr);
 		return accepted;
 	}
