@@ -151,7 +151,8 @@ public class Runner
 				Frames(1);
 				return true;
 			case "axis":
-				Input.SetAxis(args[0], Number(args[1]));
+				// The name may hold spaces ("Mouse X"); the value is the last word.
+				Input.SetAxis(rest.Substring(0, rest.LastIndexOf(' ')).Trim(), Number(args[args.Length - 1]));
 				return true;
 			case "touch":
 				touch = Place(touch, Number(args[0]), Number(args[1]));
