@@ -83,6 +83,13 @@ static class Make
 		return a;
 	}
 
+	public static Camera Camera(string name, GameObject parent, bool orthographic)
+	{
+		Camera camera = Comp<Camera>(name, parent);
+		camera.orthographic = orthographic;
+		return camera;
+	}
+
 	public static GameObject Prefab(GameObject root)
 	{
 		Engine.MakePrefab(root);

@@ -231,8 +231,10 @@ namespace UnityEngine
 				b.StartCoroutine((IEnumerator)result);
 		}
 
+		// Only an object that goes from inactive to active wakes here; an active one wakes with its scene.
 		internal static void SetActive(GameObject g, bool state, bool recursive)
 		{
+			bool wasActive = g.activeSelf;
 			g.activeSelf = state;
 			if (!state)
 				foreach (Component c in g.components)
@@ -244,7 +246,7 @@ namespace UnityEngine
 			if (recursive)
 				foreach (Transform child in g.transform)
 					SetActive(child.gameObject, state, true);
-			if (state && !building && !g.isPrefab)
+			if (state && !wasActive && !building && !g.isPrefab)
 				foreach (Component c in g.components.ToArray())
 					AwakeOne(c);
 		}
