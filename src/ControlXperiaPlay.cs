@@ -44,10 +44,12 @@ internal class ControlXperiaPlay : ControllerBase
         androidInputManager = LevelSpawnController.AndroidInputManagerInstance;
         xperiaPlay = androidInputManager.XperiaPlayInstace;
         thumbsticks = LevelSpawnController.OptionsInstance.controls.thumbsticks;
+        base.Activate();
     }
 
     public override void Deactivate()
     {
+        base.Deactivate();
     }
 
     public override bool Fire
