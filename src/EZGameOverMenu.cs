@@ -90,6 +90,8 @@ public class EZGameOverMenu
 		restart.Hide(false);
 		mainMenu.Hide(false);
 		roundText.Hide(false);
+		pointText.Hide(false);
+		killsText.Hide(false);
 		
 		gameOverButton.Hide(false);
 		killsText.Text = globalSettings.PlayerKills.ToString();

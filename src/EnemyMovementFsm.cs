@@ -64,7 +64,7 @@ public class EnemyMovementFsm : MonoBehaviour
 
     public void Awake()
     {
-        walkHash = "walk".GetHashCode();
+        walkHash = "MoveToEnter".GetHashCode();
         _transform = gameObject.transform;
         _rigidBody = gameObject.rigidbody;
     }

@@ -755,6 +755,7 @@ public class PlayerInformation : MonoBehaviour
 		pickupHandler.UpdateMessages(deltaTime);
 		hitHandler.UpdateMessages(deltaTime);
 		hitEffects.Update();
+		autoAim.AutoFixedUpdate(deltaTime);
 	}
 
 	private void Update()

@@ -92,8 +92,12 @@ namespace UnityEngine
 				{
 					fixedTimeLeft -= Time.fixedDeltaTime;
 					Time.inFixedStep = true;
+					// A behaviour that became active during the frame starts before its first fixed step too.
 					foreach (MonoBehaviour b in Behaviours())
+					{
+						StartOne(b);
 						Call(b, "FixedUpdate", null);
+					}
 					Physics.Step(Time.fixedDeltaTime);
 					Time.inFixedStep = false;
 				}
