@@ -14,6 +14,9 @@ static partial class Scenes
 		GameObject fire = Make.Obj("Fire", null, new Vector3(-3f, 0.5f, 4f));
 		fire.AddComponent<ParticleEmitter>().emit = true;
 		fire.AddComponent<PauseComponent>();
+		// The flames' texture scrolls upward.
+		Make.Add<ParticleRenderer>(fire, r => r.sharedMaterial = new Material());
+		fire.AddComponent<AnimatedUV>().scrollDirection = new Vector2(0f, 0.5f);
 		EZJoystick[] sticks = LevelHud();
 		LevelPlayer(sticks[0], (EZJoystickTap)sticks[1]);
 		LevelStory();
@@ -89,7 +92,9 @@ static partial class Scenes
 		fpc.moveStick = moveStick;
 		fpc.rotateStick = rotateStick;
 		player.AddComponent<ControlManager>().Controls = new ControllerBase[] { first };
-		Make.Camera("CrosshairCamera", null, true).transform.position = new Vector3(0f, -50f, 0f);
+		Camera crosshair = Make.Camera("CrosshairCamera", null, true);
+		crosshair.transform.position = new Vector3(0f, -50f, 0f);
+		crosshair.gameObject.AddComponent<CameraResizeScript>();
 	}
 
 	// A weapon tagged Weapon: its clips, reload, empty and fire sounds, fire emitter and muzzle flash.

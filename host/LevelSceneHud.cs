@@ -40,6 +40,8 @@ static partial class Scenes
 		content.PauseMenuPanel = Make.Comp<UIPanel>("PauseMenu", hud);
 		GameObject pause = content.PauseMenuPanel.gameObject;
 		content.PauseContainer = Make.Button("PauseContainer", pause, null);
+		// The pause menu's background fits its height to the screen's aspect.
+		content.PauseContainer.gameObject.AddComponent<ScaleToFitScript>();
 		content.ResumeButton = Make.Button("Resume", pause, "RESUME");
 		content.RestartButton = Make.Button("Restart", pause, "RESTART");
 		content.QuitToMainButton = Make.Button("QuitToMain", pause, "QUIT TO MAIN");

@@ -7,8 +7,7 @@ static partial class Scenes
 	static void LevelWorld()
 	{
 		WaveController waves = Make.Comp<WaveController>("WaveController", null);
-		waves.boss = Make.Comp<BossBase>("Boss", null).gameObject;
-		Make.Prefab(waves.boss);
+		waves.boss = LevelBoss();
 		waves.spawnMin = 3.5f;
 		waves.spawnMax = 4.5f;
 
@@ -60,6 +59,11 @@ static partial class Scenes
 		movement.EnemyTrigger.gameObject.AddComponent<FootBone>();
 		movement.WalkSoundContainer = walkSound;
 		go.AddComponent<EnemyHit>();
+		// The trigger (layer 2, out of the shots' way) that pushes touching zombies off this one: tagged ECollE, or CB on
+		// the mini boss's wider body.
+		bool fat = type == (int)EnemyManager.EnemyTypes.Fat;
+		Block("Push", go, new Vector3(0f, 0.75f, 0f), new Vector3(fat ? 1.1f : 0.8f, 1.5f, fat ? 1.1f : 0.8f), 2, fat ? "CB" : "ECollE")
+			.GetComponent<BoxCollider>().isTrigger = true;
 		go.AddComponent<EnemyHitBody>().enemyStatus = status;
 		Make.Comp<SkinnedMeshRenderer>("Mesh", go).sharedMaterial = status.DiffuseMat[0];
 		GameObject head = Make.Obj("Head", go, new Vector3(0f, 1.65f, 0f));
@@ -102,7 +106,9 @@ static partial class Scenes
 	{
 		GameObject cabin = Make.Obj("Cabin", null);
 		Block("Floor", cabin, new Vector3(0f, -0.5f, 0f), new Vector3(23f, 0.9f, 23f), 8, "Level");
-		Wall(cabin, "WallNorth", true, 11f, -11.2f, 11.2f, 0.4f, 0f);
+		// The kitchen's window (x = 6.6), in line with the living room's north doorway at x = 3 and the player's start:
+		// the boss looks in through it.
+		Wall(cabin, "WallNorth", true, 11f, -11.2f, 11.2f, 0.4f, 0f, 6.6f);
 		Wall(cabin, "WallSouth", true, -11f, -11.2f, 11.2f, 0.4f, 0f);
 		Wall(cabin, "WallEast", false, 11f, -10.8f, 10.8f, 0.4f, 0f);
 		Wall(cabin, "WallWest", false, -11f, -10.8f, 10.8f, 0.4f, 0f);

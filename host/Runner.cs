@@ -256,17 +256,31 @@ public class Runner
 		return owner != null && owner.spriteText == text;
 	}
 
+	// Each active object with the tag, or else the one of that name: its position, a scale other than 1, an
+	// orthographic camera's size, a scrolled material, its playing clip and the sounds it plays with their volume.
 	void World(string tag)
 	{
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
+		GameObject[] found = GameObject.FindGameObjectsWithTag(tag);
+		if (found.Length == 0 && GameObject.Find(tag) != null)
+			found = new[] { GameObject.Find(tag) };
+		foreach (GameObject go in found)
 		{
+			string state = go.transform.localScale != Vector3.one ? " scale " + go.transform.localScale : string.Empty;
+			if (go.camera != null && go.camera.orthographic)
+				state += " size " + go.camera.orthographicSize.ToString("0.00", CultureInfo.InvariantCulture);
+			if (go.renderer != null && go.renderer.sharedMaterial != null && go.renderer.sharedMaterial.mainTextureOffset != Vector2.zero)
+				state += " offset " + go.renderer.sharedMaterial.mainTextureOffset;
 			string clip = string.Empty;
 			Animation a = go.animation;
 			if (a != null)
 				foreach (AnimationState s in a)
 					if (s.enabled)
 						clip = " playing " + s.name;
-			output(tag + " " + go.name + " at " + go.transform.position + clip);
+			state += clip;
+			foreach (AudioSource s in go.GetComponents<AudioSource>())
+				if (s.isPlaying)
+					state += " sound " + s.clip.name + " " + s.volume.ToString("0.00", CultureInfo.InvariantCulture);
+			output(tag + " " + go.name + " at " + go.transform.position + state);
 		}
 	}
 }

@@ -47,6 +47,8 @@ public class AudioController {
 			Debug.LogError("Resource failed");
 			return;
 		}
+		criticalHitYellHeadPackage.Update(elapsed);
+		criticalHitYellBodyPackage.Update(elapsed);
 		// The fade advances only through Update(float). Once the timer reaches 0, a last fade-out
 		// step sets val to 0, which pauses the ambient sounds.
 		if(_fadeTimer > 0) {
@@ -251,12 +253,11 @@ public class AudioController {
 			}
 
 			// Random.Range on ints leaves out maxSounds. A repeat of the last index is moved to
-			// the next index modulo maxSounds, so it can land below minSounds when minSounds is
-			// above 0.
+			// the next index, wrapping round to minSounds.
 			int nextIndex = UnityEngine.Random.Range(minSounds, maxSounds);
 			
 			if(maxSounds > 1 && nextIndex == currentIndex) {
-				nextIndex = (nextIndex+1)%maxSounds;
+				nextIndex = nextIndex+1 < maxSounds ? nextIndex+1 : minSounds;
 			}
 			currentIndex = nextIndex;
 			if(!resources.PlaySound(currentIndex)) {

@@ -54,6 +54,8 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
+			// A loaded scene brings its own lightmaps; no scene here has baked ones.
+			LightmapSettings.lightmaps = new LightmapData[0];
 			building = true;
 			try
 			{

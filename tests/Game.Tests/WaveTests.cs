@@ -226,8 +226,11 @@ public class WaveTests
 	[Fact]
 	public void AZombieBreaksItsDoorFollowsTheNodesAttacksLosesThePlayerAndDiesBackIntoThePool()
 	{
-		using (Play play = new Play())
+		using (Play play = new Play(false))
 		{
+			// A seed whose first zombie comes by a door (north) from which the player's start is out of sight.
+			UnityEngine.Random.seed = 8;
+			play.Runner.Start();
 			StartPlaying(play);
 			EnemyMovementFsm zombie = null;
 			while (zombie == null)
