@@ -20,8 +20,6 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
@@ -48,12 +46,6 @@ namespace UnityEngine
 		public static float Distance(Vector2 a, Vector2 b)
 		{
 			return (a - b).magnitude;
-		}
-
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
 		}
 
 		public static Vector2 operator +(Vector2 a, Vector2 b)
@@ -206,36 +198,6 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp01(t);
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f)
-			{
-				return target;
-			}
-			return current + d / m * maxDistanceDelta;
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float n = Dot(onNormal, onNormal);
-			if (n < 1e-15f)
-			{
-				return zero;
-			}
-			return onNormal * (Dot(vector, onNormal) / n);
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			if (vector.sqrMagnitude > maxLength * maxLength)
-			{
-				return vector.normalized * maxLength;
-			}
-			return vector;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -528,17 +490,6 @@ namespace UnityEngine
 			return Blend(a, b, wa, wb).Normalized();
 		}
 
-		// Linear, along the shorter way, then normalized; t clamped to 0..1.
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			return Blend(a, b, 1f - t, t).Normalized();
-		}
-
 		private static Quaternion Blend(Quaternion a, Quaternion b, float wa, float wb)
 		{
 			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
@@ -611,43 +562,9 @@ namespace UnityEngine
 			return a < b ? a : b;
 		}
 
-		public static float Min(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] < m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
-
 		public static int Min(int a, int b)
 		{
 			return a < b ? a : b;
-		}
-
-		public static int Min(params int[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0;
-			}
-			int m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] < m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
 		}
 
 		public static float Max(float a, float b)
@@ -655,43 +572,9 @@ namespace UnityEngine
 			return a > b ? a : b;
 		}
 
-		public static float Max(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
-
 		public static int Max(int a, int b)
 		{
 			return a > b ? a : b;
-		}
-
-		public static int Max(params int[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0;
-			}
-			int m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
 		}
 
 		public static float Abs(float f)
@@ -735,12 +618,6 @@ namespace UnityEngine
 			return a + (b - a) * Clamp01(t);
 		}
 
-		// 1 for zero and positive numbers, as in Unity.
-		public static float Sign(float f)
-		{
-			return f >= 0f ? 1f : -1f;
-		}
-
 		public static float Sqrt(float f)
 		{
 			return (float)Math.Sqrt(f);
@@ -751,24 +628,9 @@ namespace UnityEngine
 			return (float)Math.Pow(f, p);
 		}
 
-		public static float Log(float f)
-		{
-			return (float)Math.Log(f);
-		}
-
-		public static float Log(float f, float p)
-		{
-			return (float)Math.Log(f, p);
-		}
-
 		public static float Log10(float f)
 		{
 			return (float)Math.Log10(f);
-		}
-
-		public static float Exp(float power)
-		{
-			return (float)Math.Exp(power);
 		}
 
 		public static float Sin(float f)
@@ -786,29 +648,9 @@ namespace UnityEngine
 			return (float)Math.Tan(f);
 		}
 
-		public static float Asin(float f)
-		{
-			return (float)Math.Asin(f);
-		}
-
-		public static float Acos(float f)
-		{
-			return (float)Math.Acos(f);
-		}
-
-		public static float Atan(float f)
-		{
-			return (float)Math.Atan(f);
-		}
-
 		public static float Atan2(float y, float x)
 		{
 			return (float)Math.Atan2(y, x);
-		}
-
-		public static float Floor(float f)
-		{
-			return (float)Math.Floor(f);
 		}
 
 		public static float Ceil(float f)
@@ -816,66 +658,14 @@ namespace UnityEngine
 			return (float)Math.Ceiling(f);
 		}
 
-		// Halves go to the even neighbour, as Math.Round does.
-		public static float Round(float f)
-		{
-			return (float)Math.Round(f);
-		}
-
-		public static int FloorToInt(float f)
-		{
-			return (int)Math.Floor(f);
-		}
-
-		public static int CeilToInt(float f)
-		{
-			return (int)Math.Ceiling(f);
-		}
-
 		public static int RoundToInt(float f)
 		{
 			return (int)Math.Round(f);
 		}
 
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
-
 		public static float Repeat(float t, float length)
 		{
 			return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
-		}
-
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Math.Abs(t - length);
-		}
-
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			if (Math.Abs(target - current) <= maxDelta)
-			{
-				return target;
-			}
-			return current + Sign(target - current) * maxDelta;
-		}
-
-		public static float SmoothStep(float from, float to, float t)
-		{
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
-		}
-
-		public static float InverseLerp(float a, float b, float value)
-		{
-			if (a == b)
-			{
-				return 0f;
-			}
-			return Clamp01((value - a) / (b - a));
 		}
 
 		// Fixed-point text as Unity prints it: halves away from zero, no "-0.0".
@@ -887,17 +677,6 @@ namespace UnityEngine
 				r = 0.0;
 			}
 			return r.ToString("F" + digits, CultureInfo.InvariantCulture);
-		}
-
-		// Shortest signed difference between two angles in degrees, -180..180.
-		public static float DeltaAngle(float current, float target)
-		{
-			float d = Repeat(target - current, 360f);
-			if (d > 180f)
-			{
-				d -= 360f;
-			}
-			return d;
 		}
 	}
 
@@ -926,20 +705,7 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		// Unity's yellow is not pure: (1, 235/255, 4/255).
-		public static Color yellow { get { return new Color(1f, 235f / 255f, 4f / 255f, 1f); } }
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
 
 		public static Color operator *(Color c, float d)
 		{
@@ -1007,36 +773,6 @@ namespace UnityEngine
 			this.y = y;
 			this.width = width;
 			this.height = height;
-		}
-
-		// Setting an edge keeps the opposite edge where it is.
-		public float xMin
-		{
-			get { return x; }
-			set { float oldMax = x + width; x = value; width = oldMax - value; }
-		}
-
-		public float xMax
-		{
-			get { return x + width; }
-			set { width = value - x; }
-		}
-
-		public float yMin
-		{
-			get { return y; }
-			set { float oldMax = y + height; y = value; height = oldMax - value; }
-		}
-
-		public float yMax
-		{
-			get { return y + height; }
-			set { height = value - y; }
-		}
-
-		public Vector2 center
-		{
-			get { return new Vector2(x + width * 0.5f, y + height * 0.5f); }
 		}
 
 		// Left and bottom edges inside, right and top edges outside.
@@ -1143,17 +879,6 @@ namespace UnityEngine
 				new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
 		}
 
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
-		public void Expand(float amount)
-		{
-			m_Extents += new Vector3(amount, amount, amount) * 0.5f;
-		}
-
 		public bool Intersects(Bounds bounds)
 		{
 			Vector3 lo = min, hi = max, olo = bounds.min, ohi = bounds.max;
@@ -1250,52 +975,6 @@ namespace UnityEngine
 		public static float Range(float min, float max)
 		{
 			return min + (max - min) * value;
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 p = new Vector3(value * 2f - 1f, value * 2f - 1f, value * 2f - 1f);
-					if (p.sqrMagnitude <= 1f)
-					{
-						return p;
-					}
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 p = new Vector2(value * 2f - 1f, value * 2f - 1f);
-					if (p.sqrMagnitude <= 1f)
-					{
-						return p;
-					}
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 p = new Vector3(value * 2f - 1f, value * 2f - 1f, value * 2f - 1f);
-					float s = p.sqrMagnitude;
-					if (s <= 1f && s > 1e-4f)
-					{
-						return p / (float)Math.Sqrt(s);
-					}
-				}
-			}
 		}
 	}
 }

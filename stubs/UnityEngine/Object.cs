@@ -18,11 +18,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return id;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().Name + ")";
@@ -162,11 +157,6 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines)
 				c.done = true;
 			coroutines.Clear();
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 

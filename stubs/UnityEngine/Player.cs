@@ -61,8 +61,6 @@ namespace UnityEngine
 	{
 		public static string persistentDataPath = ".";
 
-		public static string loadedLevelName { get { return Engine.LoadedLevel; } }
-
 		public static void LoadLevel(string name)
 		{
 			Engine.RequestLoad(name);
