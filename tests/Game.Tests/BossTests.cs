@@ -48,11 +48,6 @@ public class BossTests
 		return line.Substring(line.IndexOf("\\n") + 2).TrimEnd('"').Split('/').Select(int.Parse).ToArray();
 	}
 
-	static void NoExceptions(Play play)
-	{
-		Assert.DoesNotContain(play.Lines, line => line.StartsWith("Exception"));
-	}
-
 	[Fact]
 	public void TheBossShowsOnceUnseenIdlesSpitsAtThePlayerAndSpewsLarvaeThatFollowTheNodesBiteAndDrop()
 	{
@@ -147,7 +142,7 @@ public class BossTests
 			DropTypes drop = larva.GetComponent<ListObject>().Index == 1 ? DropTypes.Health : DropTypes.AmmoGlock;
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(ListObject)).Cast<ListObject>(),
 				o => o.Type == (int)drop && o.CompareTag("Item") && Vector3.Distance(o.transform.position, lay) < 0.5f);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -197,7 +192,7 @@ public class BossTests
 				zombie.GetComponent<EnemyStatus>().HitByBullet(10000, 0);
 			play.Run("wait 0.1");
 			Assert.Equal(kills[0] + 2, Kills(play)[0]);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -228,7 +223,7 @@ public class BossTests
 			Until(play, 5f, () => play.Run("show").Contains("text WaveText \"WAVE 11 START\""));
 			Assert.False(boss.gameObject.active);
 			Assert.Equal(1, settings.CurrentRound);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 }

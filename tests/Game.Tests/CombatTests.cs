@@ -6,13 +6,6 @@ using Xunit;
 
 public class CombatTests
 {
-	// New game, the story skipped, its fade cleared: the player is in the first wave.
-	static Transform StartPlaying(Play play)
-	{
-		play.Run("wait 3.5", "tap NewGame", "wait 5.5", "tap Skip", "wait 3");
-		return GameObject.FindGameObjectWithTag("Player").transform;
-	}
-
 	// Continues a saved wave at full health: the owned weapons (1 glock, 3 both), the one in hand, the key and each
 	// weapon's ammo total.
 	static Transform Continue(Play play, int claimed, int weapon, int key, int glock, int rifle, int wave = 0)
@@ -56,11 +49,6 @@ public class CombatTests
 		return enemy;
 	}
 
-	static void NoExceptions(Play play)
-	{
-		Assert.DoesNotContain(play.Lines, line => line.StartsWith("Exception"));
-	}
-
 	[Fact]
 	public void ReloadButtonReloadsSwitchesWeaponsAndEmptyFireSwitchesToAmmo()
 	{
@@ -88,7 +76,7 @@ public class CombatTests
 			Assert.Contains("Weapon Gun01 at (0.2, 1.5, 0.3) playing show", screen);
 			Assert.Contains("Weapon Rifle at (0.2, 1.5, 0.3) playing hide", screen);
 			Assert.Equal(PlayerInformation.Weapon.Glock, LevelSpawnController.PlayerInformationInstance.currentWeapon);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -97,7 +85,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			Transform player = StartPlaying(play);
+			Transform player = play.StartPlaying();
 			PlayerInformation information = LevelSpawnController.PlayerInformationInstance;
 			DropManager drops = LevelSpawnController.DropManagerInstance;
 			// Glock ammo dropped at table height falls to the floor and spins.
@@ -138,7 +126,7 @@ public class CombatTests
 			Assert.Contains("\"KEY PICKED UP\"", screen);
 			Assert.Equal(1, information.Key);
 			Assert.True(information.pickupSound.isPlaying);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -157,7 +145,7 @@ public class CombatTests
 			play.Run("wait 3");
 			Assert.Single(Walk(play).Split('\n'), line => line.Contains("9MM"));
 			Assert.Single(GameObject.FindGameObjectsWithTag("Item"));
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -177,7 +165,7 @@ public class CombatTests
 			// The drop manager offers ammo every 30 s of play to a player with none: at its glock or rifle point.
 			Assert.DoesNotContain("at (-2.0, ", play.Run("wait 15", "world Item"));
 			Assert.Contains(play.Run("wait 15", "world Item").Split('\n'), line => line.StartsWith("Item Ammo") && line.Contains(" at (-2.0, 0.2, "));
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -186,7 +174,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			string enter = "drag JoyLeft 0 100\nwait 0.8\nrelease JoyLeft\nwait 0.5\nshow";
 			string screen = play.Run(("drag JoyRight -200 0\nwait 0.5\nrelease JoyRight\n" + enter).Split('\n'));
 			Assert.Single(screen.Split('\n'), line => line == "  text PickupShow2(Clone) \"YOU NEED A KEY\"");
@@ -194,7 +182,7 @@ public class CombatTests
 			Assert.Single(play.Run("wait 3", "show").Split('\n'), line => line.Contains("YOU NEED A KEY"));
 			screen = play.Run(("drag JoyLeft 0 -100\nwait 2\nrelease JoyLeft\n" + enter).Split('\n'));
 			Assert.Equal(2, screen.Split('\n').Count(line => line.Contains("YOU NEED A KEY")));
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 		using (Play play = new Play(false))
 		{
@@ -214,7 +202,7 @@ public class CombatTests
 			Assert.InRange(Quaternion.Angle(open, safe.SafeDoor.rotation), 0f, 3f);
 			Assert.False(GameObject.Find("LivingRoomSafe/Plane01").renderer.enabled);
 			Assert.Equal(0, LevelSpawnController.PlayerInformationInstance.Key);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -223,7 +211,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			PlayerInformation information = LevelSpawnController.PlayerInformationInstance;
 			// No critical hits here, so each hit's damage and score are fixed.
 			information.autoAim.SetWeaponDamage(30, 0);
@@ -266,7 +254,7 @@ public class CombatTests
 			Assert.Contains("SCORE: 00000700", play.Run("tap JoyRight", "wait 0.1", "show"));
 			Assert.Equal(40, near.EnemyStatus.Health);
 			Assert.Equal(40, far.EnemyStatus.Health);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -275,7 +263,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			PlayerInformation information = LevelSpawnController.PlayerInformationInstance;
 			EnemyStatus status = Zombie(2, 0f, 8f).EnemyStatus;
 			EnemyHitBody body = status.GetComponent<EnemyHitBody>();
@@ -301,7 +289,7 @@ public class CombatTests
 			Assert.Equal(5 * score + 550, information.CurrentScore);
 			head.EvaluateHit(health, 100, Vector3.zero);
 			Assert.Equal(5 * score + 550, information.CurrentScore);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -355,7 +343,7 @@ public class CombatTests
 			information.CurrentHealth = 5;
 			Assert.Contains("GAME OVER", play.Run("wait 5", "show"));
 			Assert.Contains("Loaded level MainMenu", play.Run("key Escape", "wait 2.5"));
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 }

@@ -5,17 +5,6 @@ using Xunit;
 
 public class LevelTests
 {
-	// New game, the story skipped, its fade cleared: the player is in the first wave.
-	static void StartPlaying(Play play)
-	{
-		play.Run("wait 3.5", "tap NewGame", "wait 5.5", "tap Skip", "wait 3");
-	}
-
-	static void NoExceptions(Play play)
-	{
-		Assert.DoesNotContain(play.Lines, line => line.StartsWith("Exception"));
-	}
-
 	[Fact]
 	public void IntroStoryTypesFiveSlidesThenFadesIntoTheFirstWave()
 	{
@@ -39,14 +28,14 @@ public class LevelTests
 			Assert.DoesNotContain("button LoadFade", end);
 			Assert.Contains("text WaveText \"WAVE 1 START\"", end);
 			Assert.True(LevelGlobalSettings.SeenIntro);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 		using (Play play = new Play())
 		{
 			play.Run("wait 3.5", "tap NewGame", "wait 5.5", "tap Skip", "wait 2.7");
 			Assert.Contains("text WaveText \"WAVE 1 START\"", play.Run("show"));
 			Assert.True(LevelGlobalSettings.SeenIntro);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -75,7 +64,7 @@ public class LevelTests
 			Assert.DoesNotContain("button LoadFade", screen);
 			Assert.Contains("text WaveText \"WAVE 2 START\"", screen);
 			Assert.Contains("text ScoreText \"SCORE: 00001234\"", screen);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -84,7 +73,7 @@ public class LevelTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			string screen = play.Run("show");
 			Assert.Contains("text ScoreText \"SCORE: 00000000\"", screen);
 			Assert.Contains("text ReloadText \"17/17\"", screen);
@@ -103,7 +92,7 @@ public class LevelTests
 			Assert.Equal("ITEM 3", first.Text);
 			Assert.Contains("text PickupShow2(Clone) \"ITEM 1\"", screen);
 			Assert.DoesNotContain("ITEM 0", screen);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -112,7 +101,7 @@ public class LevelTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			Transform player = GameObject.FindGameObjectWithTag("Player").transform;
 			Vector3 start = player.position;
 			play.Run("drag JoyLeft 0 100", "wait 0.5");
@@ -134,7 +123,7 @@ public class LevelTests
 			Assert.InRange(pivot.localEulerAngles.x, 32f, 38f);
 
 			Assert.Contains("text ReloadText \"16/17\"", play.Run("tap JoyRight", "wait 0.1", "show"));
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -143,7 +132,7 @@ public class LevelTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			AudioResources audio = GameObject.FindGameObjectWithTag("AudioResources").GetComponent<AudioResources>();
 			string screen = play.Run("tap PauseButton", "wait 1", "show");
 			Assert.Equal(0f, Time.timeScale);
@@ -169,7 +158,7 @@ public class LevelTests
 
 			Assert.Contains("text Question \"END GAME. ARE YOU SURE?\"", play.Run("key Menu", "tap QuitToMain", "wait 0.5", "show"));
 			Assert.Contains("Loaded level MainMenu", play.Run("tap Yes", "wait 2.5"));
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 }

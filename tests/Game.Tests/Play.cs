@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
+using Xunit;
 
 public sealed class Play : IDisposable
 {
@@ -24,6 +26,18 @@ public sealed class Play : IDisposable
 		foreach (string command in commands)
 			Runner.Execute(command);
 		return string.Join("\n", Lines.GetRange(from, Lines.Count - from));
+	}
+
+	// New game, the story skipped, its fade cleared: the player is in the first wave.
+	public Transform StartPlaying()
+	{
+		Run("wait 3.5", "tap NewGame", "wait 5.5", "tap Skip", "wait 3");
+		return GameObject.FindGameObjectWithTag("Player").transform;
+	}
+
+	public void NoExceptions()
+	{
+		Assert.DoesNotContain(Lines, line => line.StartsWith("Exception"));
 	}
 
 	public string File(string name)

@@ -6,17 +6,6 @@ using Xunit;
 
 public class SceneTests
 {
-	// New game, the story skipped, its fade cleared: the player is in the first wave.
-	static void StartPlaying(Play play)
-	{
-		play.Run("wait 3.5", "tap NewGame", "wait 5.5", "tap Skip", "wait 3");
-	}
-
-	static void NoExceptions(Play play)
-	{
-		Assert.DoesNotContain(play.Lines, line => line.StartsWith("Exception"));
-	}
-
 	// A zombie of the pool brought into the cabin, as a wave brings in its mini boss, and put where the test wants it.
 	static Enemy Zombie(int type, float x, float z)
 	{
@@ -30,7 +19,7 @@ public class SceneTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			PlayerInformation player = LevelSpawnController.PlayerInformationInstance;
 			Assert.Equal("LivingRoom", player.InRoom);
 			// North into the kitchen, then backwards into the living room again.
@@ -44,7 +33,7 @@ public class SceneTests
 				for (int j = 0; j < 20; j++)
 					Assert.NotEqual(inside, LevelSpawnController.NavigationInstance.GetSpawnPosition(true));
 			}
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -74,7 +63,7 @@ public class SceneTests
 			play.Run("tap Resume", "wait 0.5");
 			Assert.True(audio.AmbientSound.isPlaying && audio.AmbientFire.isPlaying);
 			Assert.Equal(1f, audio.AmbientFire.volume);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -83,7 +72,7 @@ public class SceneTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			LevelSpawnController.PlayerInformationInstance.autoAim.SetWeaponDamage(1, 100);
 			AudioResources audio = GameObject.FindGameObjectWithTag("AudioResources").GetComponent<AudioResources>();
 			// Every shot is a critical hit: the head (yells 0-2) on the rest aim's line, then, once the aim lets go of
@@ -112,7 +101,7 @@ public class SceneTests
 			Assert.All(audio.sounds.Skip(3), s => Assert.True(s.time > 1f));
 			play.Run("wait 0.5");
 			Assert.Contains(audio.sounds.Skip(3), s => s.isPlaying && s.time < 0.5f);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -121,7 +110,7 @@ public class SceneTests
 	{
 		using (Play play = new Play())
 		{
-			StartPlaying(play);
+			play.StartPlaying();
 			float aspect = (float)Screen.width / Screen.height;
 			Assert.Equal(15f / aspect, GameObject.Find("CrosshairCamera").camera.orthographicSize, 3);
 			Assert.Equal(1.5f / aspect, GameObject.Find("PauseContainer").transform.localScale.y, 3);
@@ -143,7 +132,7 @@ public class SceneTests
 			Assert.False(fire.active);
 			play.Run("tap Resume", "wait 0.1");
 			Assert.True(fire.active);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 }

@@ -45,11 +45,6 @@ public class WaveTests
 			.Any(o => o.Type == (int)type && o.GetComponent<EnemyStatus>() == null);
 	}
 
-	static void NoExceptions(Play play)
-	{
-		Assert.Equal("", string.Join("\n", play.Lines.Where(line => line.StartsWith("Exception"))));
-	}
-
 	// Notes the type of each zombie that came out since the last call.
 	static void Spawned(HashSet<EnemyMovementFsm> seen, List<int> types)
 	{
@@ -129,14 +124,14 @@ public class WaveTests
 			KillUntil(play, "WAVE 3 START", 90f, seen, second);
 			Assert.Equal(new[] { 9, 9, 2 }, Enumerable.Range(0, 3).Select(t => first.Count(x => x == t)).ToArray());
 			Assert.Equal(new[] { 8, 8, 4 }, Enumerable.Range(0, 3).Select(t => second.Count(x => x == t)).ToArray());
-			NoExceptions(play);
+			play.NoExceptions();
 
 			using (Play again = new Play(data: play.Data))
 			{
 				again.Run("wait 3.5", "tap Continue", "wait 4.5");
 				Assert.Equal("WAVE 3 START", WaveText());
 				Assert.Contains("text WaveTotalKilled \"KILLS\\n0/20\"", again.Run("show"));
-				NoExceptions(again);
+				again.NoExceptions();
 			}
 		}
 	}
@@ -183,7 +178,7 @@ public class WaveTests
 			for (int frame = 0; frame < 5 * 30 && WaveText() != "WAVE 4 START"; frame++)
 				play.Runner.Frames(1);
 			Assert.Equal("WAVE 4 START", WaveText());
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -219,7 +214,7 @@ public class WaveTests
 			Assert.Equal(Mathf.RoundToInt(prefab.GetComponent<EnemyStatus>().Health * stronger), zombie.GetComponent<EnemyStatus>().Health);
 			Assert.Equal(Mathf.RoundToInt(prefab.GetComponent<EnemyMovementFsm>().EnemyDamage * stronger), zombie.KnowledgeDamage);
 			Assert.True(zombie.GetComponent<EnemyStatus>().Health > prefab.GetComponent<EnemyStatus>().Health);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 
@@ -327,7 +322,7 @@ public class WaveTests
 			Assert.Equal(100, status.Health);
 			Assert.Contains(navigation.spawnPositions, p => Vector3.Distance(p.position, zombie.transform.position) < 0.2f);
 			Assert.Equal(1f, zombie.GetComponentInChildren<SkinnedMeshRenderer>().material.color.a);
-			NoExceptions(play);
+			play.NoExceptions();
 		}
 	}
 }

@@ -5,13 +5,6 @@ using Xunit;
 
 public class XperiaTests
 {
-	// New game, the story skipped, its fade cleared: the player is in the first wave.
-	static Transform StartPlaying(Play play)
-	{
-		play.Run("wait 3.5", "tap NewGame", "wait 5.5", "tap Skip", "wait 3");
-		return GameObject.FindGameObjectWithTag("Player").transform;
-	}
-
 	static float Moved(Play play, Transform player, params string[] commands)
 	{
 		Vector3 start = player.position;
@@ -40,7 +33,7 @@ public class XperiaTests
 			}
 		using (Play play = new Play(device: "LT15i"))
 		{
-			Transform player = StartPlaying(play);
+			Transform player = play.StartPlaying();
 			Assert.Equal(0f, Moved(play, player, "slide open", "hold UpArrow", "wait 0.5", "up UpArrow", "pad 165 20", "wait 0.5", "unpad"));
 			string screen = play.Run("key RightShift", "key Return", "wait 0.2", "show");
 			Assert.Contains("text ReloadText \"17/17\"", screen);
@@ -54,7 +47,7 @@ public class XperiaTests
 	{
 		using (Play play = new Play(device: "R800i"))
 		{
-			Transform player = StartPlaying(play);
+			Transform player = play.StartPlaying();
 			Options.Controls controls = LevelSpawnController.OptionsInstance.controls;
 			Assert.DoesNotContain("JoyLeft", play.Run("slide open", "show"));
 			Assert.Equal(1, controls.CurrentStrearing);
@@ -74,7 +67,7 @@ public class XperiaTests
 	{
 		using (Play play = new Play(device: "R800i"))
 		{
-			Transform player = StartPlaying(play);
+			Transform player = play.StartPlaying();
 			play.Run("slide open");
 			// The pad's left half (966 x 360, y from the top) moves, easing in; the arrows go at full speed at once.
 			Assert.InRange(Moved(play, player, "pad 165 20", "wait 0.25"), 0.1f, 0.3f);
