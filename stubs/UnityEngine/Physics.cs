@@ -244,16 +244,25 @@ namespace UnityEngine
 				body.transform.position += body.velocity * dt;
 			}
 			List<Collider> live = Live();
+			// Each collider's body, bounds and whether it moves, worked out once a step rather than once a pair.
+			Rigidbody[] bodies = new Rigidbody[live.Count];
+			Bounds[] boxes = new Bounds[live.Count];
+			for (int i = 0; i < live.Count; i++)
+			{
+				bodies[i] = live[i].attachedRigidbody;
+				boxes[i] = live[i].bounds;
+			}
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
 				{
 					Collider a = live[i], b = live[j];
-					if (!a.isTrigger && !b.isTrigger || ignored.Contains((a, b)) || !Moves(a) && !Moves(b))
+					bool moves = a is CharacterController || bodies[i] != null || b is CharacterController || bodies[j] != null;
+					if (!a.isTrigger && !b.isTrigger || !moves || ignored.Contains((a, b)))
 						continue;
-					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody)
+					if (bodies[i] != null && bodies[i] == bodies[j])
 						continue;
-					if (a.bounds.Intersects(b.bounds))
+					if (boxes[i].Intersects(boxes[j]))
 						now.Add((a, b));
 				}
 			foreach ((Collider, Collider) pair in now)
@@ -262,11 +271,6 @@ namespace UnityEngine
 				if (!now.Contains(pair) && pair.Item1 && pair.Item2 && pair.Item1.gameObject.active && pair.Item2.gameObject.active)
 					Send(pair, "OnTriggerExit");
 			touching = now;
-		}
-
-		static bool Moves(Collider c)
-		{
-			return c is CharacterController || c.attachedRigidbody != null;
 		}
 
 		static void Send((Collider, Collider) pair, string message)
