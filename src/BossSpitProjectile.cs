@@ -103,9 +103,6 @@ public class BossSpitProjectile : MonoBehaviour {
 				{
 					list[i].Restart();
 					EnableModel(list[i].Projectile, false);
-					// This returns after the first non-null entry, so only that projectile is
-					// reset.
-					return;
 				}
 			}
 

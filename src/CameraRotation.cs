@@ -20,6 +20,7 @@ public class CameraRotation
 	public void SetEndPosition(Transform start,Vector3 end) 
 	{
 		finished = false;
+		fallTime = 0f;
 		fromRotation = start.rotation;
 		toRotationTwist = Quaternion.LookRotation(Vector3.right);
 		toRotationTwistLeft = Quaternion.LookRotation(-Vector3.right);

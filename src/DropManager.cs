@@ -176,7 +176,12 @@ public class DropManager : MonoBehaviour
     public void InactivateItem(int type, int index)
     {
         dropItems[type, index].Inactivate();
-        currentActive[type] = 0;
+        // Frees the slots from the top down, so every slot from the count up is inactive when the
+        // next drop takes it.
+        while (currentActive[type] > 0 && !dropItems[type, currentActive[type] - 1].IsActive())
+        {
+            currentActive[type]--;
+        }
     }
 
     /// <summary>
@@ -188,7 +193,7 @@ public class DropManager : MonoBehaviour
     public void Drop(Vector3 dropPosition, int increase)
     {
         int tempDrop = Random.Range(0, 100);
-        var tempMod = (float) currentDropped/(float)Mathf.Max(1, dropTries);
+        var tempMod = (float) currentDropped/(float)Mathf.Max(1, dropTries) * 100f;
         if (tempMod < dropTemp)
         {
             dropModifier += 10;

@@ -51,10 +51,10 @@ public class EnemyManager : MonoBehaviour
 	{
 		get 
 		{
-			int countEm = 0;
+			int countEm = 1;
 			for (int i = 0; i < enemies.Rank; i++)
 			{
-				countEm += enemies.GetLength(i);
+				countEm *= enemies.GetLength(i);
 			}
 			return countEm;
 		}
@@ -62,8 +62,8 @@ public class EnemyManager : MonoBehaviour
 	
 	public Enemy GetEnemy(int index)
 	{
-		int ly = index%enemies.Rank;
-		int lx = index/enemies.GetLength(ly);
+		int ly = index%enemies.GetLength(1);
+		int lx = index/enemies.GetLength(1);
 		
 		return enemies[lx,ly];
 	}

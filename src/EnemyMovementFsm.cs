@@ -141,6 +141,12 @@ public class EnemyMovementFsm : MonoBehaviour
         mounTimer = 5.0f + Random.Range(0, 100) * 0.05f;
         paused = false;
         playWalkSound = false;
+        // A walk sound still counted from the last life is stopped and frees its place.
+        if (isPlayingWalk)
+        {
+            playingSounds--;
+            walkSound.Stop();
+        }
         isPlayingWalk = false;
         if (EnemyTrigger != null)
         {
@@ -199,6 +205,7 @@ public class EnemyMovementFsm : MonoBehaviour
         if (!(walkSound == null) && walkSound.isPlaying)
         {
             playingSounds--;
+            isPlayingWalk = false;
             walkSound.Stop();
         }
 
@@ -208,6 +215,17 @@ public class EnemyMovementFsm : MonoBehaviour
     public void WasHit()
     {
         fsm.SetHit();
+    }
+
+    /// <summary>
+    /// A level left while the walk sound is counted frees its place.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (isPlayingWalk)
+        {
+            playingSounds--;
+        }
     }
 
     /// <summary>

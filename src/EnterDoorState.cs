@@ -42,6 +42,7 @@ public class EnterDoorState : FSMState
         this.startWalkTimer = float.MaxValue;
 
         this.walkCloser = true;
+        this.canWalkIn = false;
     }
 
     public override void Update(float timeDelta)

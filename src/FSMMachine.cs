@@ -106,6 +106,7 @@ public class FSMMachine
             Debug.Log("No statename has this name");
             Application.Quit();
         }
+        currentStateHash = stateName.GetHashCode();
         currentState.Load();
     }
 
@@ -127,6 +128,7 @@ public class FSMMachine
                 changeState = false;
                 currentState.Unload();
                 currentState = FsmStates[nextState];
+                currentStateHash = nextState.GetHashCode();
                 currentState.Load();
             }
             else

@@ -154,8 +154,7 @@ public class FSMState
     public virtual void Hit()
     {
         //there is a possibility that you can hit again quickly.
-        if (this.IsHit) this.HitAgain = false;
-        else this.HitAgain = true;
+        this.HitAgain = true;
 
         this.IsHit = true;
     }

@@ -10,7 +10,7 @@ public class Larva : MonoBehaviour {
 	public LarvaeController controller; 
 	
 	private LarvaFollowPathState followPathState;
-	private AttackState attackState;
+	private LarvaAttackState attackState;
 	private AudioManager audioManager;
 
 	public void Show(bool show)
@@ -37,7 +37,7 @@ public class Larva : MonoBehaviour {
 		knowledge.HitSound = "LarvaHit";
 		fsm.Setup(gameObject, knowledge);
 		followPathState = new LarvaFollowPathState();
-		attackState = new AttackState();
+		attackState = new LarvaAttackState();
 
 		fsm.AddState("Spawn", new LarvaSpawn());
 		fsm.AddState("FollowPath", followPathState);
@@ -74,6 +74,7 @@ public class Larva : MonoBehaviour {
 	public void Spawn()
 	{
 		gameObject.SetActiveRecursively(true);
+		attackState.larvaController = controller;
 		fsm.ChangeState("Spawn");
 		alive = true;
 		enemyStatus.RestartEnemy();

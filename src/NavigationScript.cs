@@ -423,6 +423,9 @@ public class NavigationScript : MonoBehaviour {
 		// Used for pathfinding.
 		foreach (NavigationNode node in currentNode.neighborsCW) 
 		{
+			// The queue is as long as the node count; neighbours past its end are left out.
+			if (_pathLength >= _path.Length)
+				return;
 			// Nodes are queued without a visited check, so one node can appear several times.
 			_path[_pathLength].CW = true;
 			_path [_pathLength].id = node.id;
@@ -439,6 +442,9 @@ public class NavigationScript : MonoBehaviour {
 		// Used for pathfinding.
 		foreach (NavigationNode node in currentNode.neighborsCCW) 
 		{
+			// The queue is as long as the node count; neighbours past its end are left out.
+			if (_pathLength >= _path.Length)
+				return;
 			_path[_pathLength].CW = false;
 			_path [_pathLength].id = node.id;
 			_path [_pathLength].parent = parent;

@@ -594,15 +594,19 @@ public class PlayerInformation : MonoBehaviour
 		}
 		else if(type == 5)
 		{
-			PickupSpecial("9MM X20");
-			container[(int)Weapon.Glock].AddDrop();
-			dropManager.InactivateAmmoGlock();
+			if(container[(int)Weapon.Glock].AddDrop())
+			{
+				PickupSpecial("9MM X20");
+				dropManager.InactivateAmmoGlock();
+			}
 		}
 		else if(type == 6)
 		{
-			PickupSpecial("RIFLE X12");
-			container[(int)Weapon.Rifle].AddDrop();
-			dropManager.InactivateAmmoRifle();
+			if(container[(int)Weapon.Rifle].AddDrop())
+			{
+				PickupSpecial("RIFLE X12");
+				dropManager.InactivateAmmoRifle();
+			}
 		}
 		else if(type == 7)
 		{

@@ -47,8 +47,7 @@ public class WaveController : MonoBehaviour
 		if(!_initialized)
 		{
 			_enemyManager 		= LevelSpawnController.EnemyManagerInstance;
-			// Marks ready only when the enemy manager exists, but GenerateWaves below always
-			// returns true and overwrites this result.
+			// Marks ready only when the enemy manager exists; the waves are generated only then.
 			_initialized		= _enemyManager != null;
 			
 			_playerInformation 	= LevelSpawnController.PlayerInformationInstance;
@@ -58,7 +57,7 @@ public class WaveController : MonoBehaviour
 			
 			_levelGlobalSettings = LevelSpawnController.GlobalLevelInstance;
 			
-			_initialized		= GenerateWaves();
+			_initialized		= _initialized && GenerateWaves();
 		}
 		
 		Reset();

@@ -163,12 +163,12 @@ public class WeaponContainer
 		if(clip == Ammo.CurrentClip)
 			return;
 		
-		// A reserve equal to one clip takes the partial branch: 10 reserve and clip size 10 gives
-		// a clip of 10 and a reserve of 0.
-		if(ammo - clip > 0)
+		// A reserve equal to what the clip lacks takes the partial branch: 4 reserve for a clip of
+		// 6 out of 10 gives a clip of 10 and a reserve of 0.
+		if(ammo - (clip - Ammo.CurrentClip) > 0)
 		{
-			// Takes the full clip size from the reserve, whatever the clip already held.
-			ammo -= clip;
+			// Takes from the reserve only what the clip lacks.
+			ammo -= clip - Ammo.CurrentClip;
 			
 			Ammo.CurrentAmmo = ammo;
 			Ammo.CurrentClip = clip;
@@ -179,9 +179,8 @@ public class WeaponContainer
 		}
 		else if (ammo > 0)
 		{
-			// Loads whatever remains in the reserve, even when that is fewer rounds than the clip
-			// size.
-			Ammo.CurrentClip = ammo;
+			// Adds whatever remains in the reserve to the rounds already in the clip.
+			Ammo.CurrentClip += ammo;
 			Ammo.CurrentAmmo = 0;
 			
 			playerInformation.HasReloaded 	= true;

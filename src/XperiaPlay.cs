@@ -354,7 +354,8 @@ public class XperiaPlay
 			int touchCount = AndroidInput.touchCountSecondary;
 			
 			// The last frame's touch position becomes this frame's origin, so Delta is how far the
-			// finger moved since last frame. Once released, the origin is zero.
+			// finger moved since last frame. Delta is zero on the first touch and once released.
+			bool leftWasDown = _leftStickDown, rightWasDown = _rightStickDown;
 			if(_leftStickDown) _leftStickOrigin = _leftStickPosition;
 			else _leftStickDistance = _leftStickOrigin = Vector2.zero;
 			
@@ -421,8 +422,8 @@ public class XperiaPlay
 				}
 			}
 			
-			_leftStickDelta = _leftStickPosition - _leftStickOrigin;
-			_rightStickDelta = _rightStickPosition - _rightStickOrigin;
+			_leftStickDelta = _leftStickDown && leftWasDown ? _leftStickPosition - _leftStickOrigin : Vector2.zero;
+			_rightStickDelta = _rightStickDown && rightWasDown ? _rightStickPosition - _rightStickOrigin : Vector2.zero;
 		}
 	}
 	

@@ -58,7 +58,7 @@ public class CombatTests
 			Assert.Contains("text ReloadText \"17/40\"", play.Run("show"));
 			Assert.Contains("text ReloadText \"16/40\"", play.Run("tap JoyRight", "wait 0.1", "show"));
 			string screen = play.Run("tap ReloadButton", "wait 0.1", "show", "world Weapon");
-			Assert.Contains("text ReloadText \"17/23\"", screen);
+			Assert.Contains("text ReloadText \"17/39\"", screen);
 			Assert.Contains("Weapon Gun01 at (0.2, 1.5, 0.3) playing reload", screen);
 			Assert.True(Weapon("Gun01").reloadSound.isPlaying);
 
@@ -72,10 +72,15 @@ public class CombatTests
 			Assert.False(Weapon("Rifle").reloadSound.isPlaying);
 
 			screen = play.Run("wait 0.5", "tap JoyRight", "wait 0.3", "show", "world Weapon");
-			Assert.Contains("text ReloadText \"17/23\"", screen);
+			Assert.Contains("text ReloadText \"17/39\"", screen);
 			Assert.Contains("Weapon Gun01 at (0.2, 1.5, 0.3) playing show", screen);
 			Assert.Contains("Weapon Rifle at (0.2, 1.5, 0.3) playing hide", screen);
 			Assert.Equal(PlayerInformation.Weapon.Glock, LevelSpawnController.PlayerInformationInstance.currentWeapon);
+
+			// Two shots fired with two rounds in reserve: they go in on top of the rounds left.
+			LevelSpawnController.PlayerInformationInstance.container[0].Ammo.CurrentAmmo = 2;
+			play.Run("wait 1", "tap JoyRight", "wait 0.3", "tap JoyRight", "wait 0.1");
+			Assert.Contains("text ReloadText \"17/0\"", play.Run("tap ReloadButton", "wait 0.1", "show"));
 			play.NoExceptions();
 		}
 	}
@@ -111,6 +116,17 @@ public class CombatTests
 			Walk(play);
 			Assert.Equal(100, information.CurrentHealth);
 			Assert.Single(GameObject.FindGameObjectsWithTag("Item"));
+			// Of two packs the one walked over is taken; the next drop comes new and the other stays where it lay.
+			Transform lying = GameObject.FindGameObjectWithTag("Item").transform;
+			Vector3 lay = lying.position;
+			information.CurrentHealth = 50;
+			drops.ForceDrop(DropTypes.Health, StepAhead(player));
+			Walk(play);
+			Assert.Equal(80, information.CurrentHealth);
+			drops.ForceDrop(DropTypes.Health, StepAhead(player));
+			play.Run("wait 1");
+			Assert.Equal(lay, lying.position);
+			Assert.Equal(2, GameObject.FindGameObjectsWithTag("Item").Length);
 
 			// The large pack lies at its drop point when a wave ends; the player is put two steps short of it.
 			information.CurrentHealth = 10;

@@ -229,4 +229,28 @@ public class ComponentTests
 			Assert.False(options.PlacementContainers[0].active);
 		}
 	}
+
+	[Fact]
+	public void PathSearchOverNodesWithSeveralNeighboursKeepsToItsQueue()
+	{
+		using (Play play = new Play(false))
+		{
+			// Four nodes in a ring, each with two neighbours either way round: the first expansion fills the queue.
+			NavigationNode[] nodes = new NavigationNode[4];
+			for (int i = 0; i < nodes.Length; i++)
+			{
+				nodes[i] = new GameObject("Node" + i).AddComponent<NavigationNode>();
+				nodes[i].position = new Vector3(2f * i, 0f, 0f);
+			}
+			for (int i = 0; i < nodes.Length; i++)
+			{
+				nodes[i].neighborsCW = new[] { nodes[(i + 1) % 4], nodes[(i + 2) % 4] };
+				nodes[i].neighborsCCW = new[] { nodes[(i + 3) % 4], nodes[(i + 2) % 4] };
+			}
+			NavigationScript navigation = new GameObject("Navigation").AddComponent<NavigationScript>();
+			navigation.AddNodes();
+			int direction = -1;
+			Assert.Same(nodes[0], navigation.GetBestNode(nodes[2].position, nodes[0].position, ref direction));
+		}
+	}
 }

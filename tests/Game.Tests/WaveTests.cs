@@ -322,6 +322,25 @@ public class WaveTests
 			Assert.Equal(100, status.Health);
 			Assert.Contains(navigation.spawnPositions, p => Vector3.Distance(p.position, zombie.transform.position) < 0.2f);
 			Assert.Equal(1f, zombie.GetComponentInChildren<SkinnedMeshRenderer>().material.color.a);
+
+			// Killed again and sent out on the route of a whole door: it breaks that one too before it goes in.
+			status.HitByBullet(10000, 0);
+			for (int frame = 0; frame < 3 * 30 && zombie.gameObject.active; frame++)
+				play.Runner.Frames(1);
+			EnemyManager manager = LevelSpawnController.EnemyManagerInstance;
+			Assert.Equal(30, manager.EnemyCount);
+			Assert.Equal(30, Enumerable.Range(0, manager.EnemyCount).Select(manager.GetEnemy).Distinct().Count());
+			int whole = Array.FindIndex(navigation.EntryRouteDoor, d => d.DoorActive);
+			Enumerable.Range(0, manager.EnemyCount).Select(manager.GetEnemy).Single(e => e.enemyObject == zombie.gameObject).Activate(whole, 0);
+			Assert.Same(navigation.EntryRouteDoor[whole], knows.MyDoor);
+			for (int frame = 0; frame < 60 * 30 && !knows.IsInside; frame++)
+			{
+				play.Runner.Frames(1);
+				foreach (EnemyMovementFsm other in Alive().Where(z => z != zombie))
+					other.GetComponent<EnemyStatus>().HitByBullet(10000, 0);
+			}
+			Assert.True(knows.IsInside);
+			Assert.False(navigation.EntryRouteDoor[whole].DoorActive);
 			play.NoExceptions();
 		}
 	}

@@ -69,6 +69,14 @@ public class XperiaTests
 		{
 			Transform player = play.StartPlaying();
 			play.Run("slide open");
+			// The pad's delta is the finger's move since the last frame: none as it lands or once it lifts.
+			XperiaPlay pad = LevelSpawnController.AndroidInputManagerInstance.XperiaPlayInstace;
+			play.Run("pad 165 20");
+			Assert.Equal(Vector2.zero, pad.LeftStickDelta);
+			play.Run("pad 175 20");
+			Assert.Equal(10f, pad.LeftStickDelta.x);
+			play.Run("unpad", "wait 0.1");
+			Assert.Equal(Vector2.zero, pad.LeftStickDelta);
 			// The pad's left half (966 x 360, y from the top) moves, easing in; the arrows go at full speed at once.
 			Assert.InRange(Moved(play, player, "pad 165 20", "wait 0.25"), 0.1f, 0.3f);
 			Assert.InRange(Moved(play, player, "wait 0.25"), 0.4f, 0.65f);
@@ -89,7 +97,7 @@ public class XperiaTests
 			Assert.Contains("text ReloadText \"16/17\"", play.Run("key RightShift", "wait 0.2", "show"));
 			Assert.Contains("text ReloadText \"8/0\"", play.Run("key LeftShift", "wait 1", "show"));
 			Assert.Contains("text ReloadText \"16/17\"", play.Run("key LeftShift", "wait 1", "show"));
-			Assert.Contains("text ReloadText \"17/0\"", play.Run("key joystick button 0", "wait 2", "show"));
+			Assert.Contains("text ReloadText \"17/16\"", play.Run("key joystick button 0", "wait 2", "show"));
 			Assert.Contains("button Resume \"RESUME\"", play.Run("key Return", "show"));
 			Assert.Equal(0f, Time.timeScale);
 			Assert.DoesNotContain(play.Lines, line => line.StartsWith("Exception"));
