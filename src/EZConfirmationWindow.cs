@@ -93,7 +93,7 @@ public class EZConfirmationWindow : MonoBehaviour {
 		case States.IDLE:
 			if(androidInputManager.BackDown) {
 				// The back key reports buttons.Length, one past the last button index.
-				_answere = buttons.Length;
+				_tempAnswere = buttons.Length;
 				Hide();
 			}
 			break;

@@ -90,6 +90,7 @@ public class EZGameOverMenu
 		restart.Hide(false);
 		mainMenu.Hide(false);
 		roundText.Hide(false);
+		playerName.Hide(false);
 		pointText.Hide(false);
 		killsText.Hide(false);
 		

@@ -156,7 +156,7 @@ public class EZGuiMessageHandler
 
 	/// <summary>
 	/// The search runs only from currentActive up to the end of the pool, so if no slot in that
-	/// range is free, the message is dropped and not queued.
+	/// range is free, the message is queued.
 	/// </summary>
 	public void AddMessage(string message)
 	{
@@ -178,9 +178,10 @@ public class EZGuiMessageHandler
 					// one stays at the start point.
 					MoveUpCurrent();
 					activeMessages.Add(messages[i]);
-					break;
+					return;
 				}
 			}
+			queMessage.Add(message);
 		}
 		else
 		{

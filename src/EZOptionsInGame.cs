@@ -61,11 +61,11 @@ public class EZOptionsInGame : EZOptions
 	}
 	
 	/// <summary>
-	/// Reacts to the back key even while hidden, so each press calls Back on the page.
+	/// Reacts to the back key only while shown, so each press calls Back on the page.
 	/// </summary>
 	public void Update()
 	{
-		if ( androidInputManager.BackDown )
+		if ( androidInputManager.BackDown && background.gameObject.active )
 		{
 			EZOptionsPage node = PageNode.Back();
 			

@@ -208,8 +208,8 @@ public class EZStorySlide
 				int iNumChars = (int)(textTempSpeed / textSpeed * sumText);
 	
 				// textHasPrinted is set only when the count goes past the length, so the final
-				// frame clamps it to the full string.
-				if ( iNumChars > sumText )
+				// frame clamps it to the full string. An empty text has nothing to type.
+				if ( iNumChars > sumText || sumText == 0 )
 				{
 					textHasPrinted = true;
 					iNumChars = sumText;

@@ -353,6 +353,7 @@ public class Options {
 		} 
 		catch 
 		{
+			writer.Close();
 			return false;
 		}	
 		return success;
@@ -370,10 +371,11 @@ public class Options {
 			return false;
 		}
 		
+		BinaryReader reader = null;
 		try 
 		{
 			FileStream file = new FileStream(saveFileName,FileMode.Open);
-			BinaryReader reader = new BinaryReader(file);
+			reader = new BinaryReader(file);
 				
 			int saveVersion = reader.ReadInt32 ();
 			
@@ -406,6 +408,12 @@ public class Options {
 		catch 
 		{
 			Debug.LogError("Load failed");
+			if (reader != null)
+			{
+				// A file that breaks off while it is read is removed too.
+				reader.Close();
+				File.Delete(saveFileName);
+			}
 			return false;
 		}
 	}

@@ -128,10 +128,11 @@ public class SaveData
 	
 	public static bool Load()
 	{
+		BinaryReader reader = null;
 		try
 		{
 			FileStream file = new FileStream(saveFileName, FileMode.Open);
-			BinaryReader reader = new BinaryReader(file);
+			reader = new BinaryReader(file);
 
 			int saveVersion = 0;
 			bool success = false;
@@ -150,6 +151,8 @@ public class SaveData
 		catch
 		{
 			Debug.LogError("Load failed");
+			if(reader != null)
+				reader.Close();
 			loaded = false;
 		}
 		

@@ -347,6 +347,7 @@ public class CombatTests
 			Assert.Equal(270f, player.eulerAngles.x, 1);
 			Assert.Contains("button GameOverButton \"GAME OVER\"", screen);
 			Assert.Contains("text KillsText \"1\"", screen);
+			Assert.Contains("text PlayerName \"Private Higgins\"", screen);
 			Assert.Contains("text RoundText \"YOU MADE IT TO WAVE 2\"", screen);
 			Assert.Contains("text PointText \"" + score + "\"", screen);
 			Assert.False(System.IO.File.Exists(play.File("saveData.bin")));

@@ -231,6 +231,28 @@ public class ComponentTests
 	}
 
 	[Fact]
+	public void AStorySlideWithNoTextShowsItThenFadesOut()
+	{
+		using (Play play = new Play(false))
+		{
+			GameObject picture = new GameObject("Slide");
+			UIButton graphics = picture.AddComponent<UIButton>();
+			Child("Text", picture).AddComponent<SpriteText>();
+			AudioPlayQueue queue = picture.AddComponent<AudioPlayQueue>();
+			queue.Sounds = new AudioSource[0];
+			GameObject plane = new GameObject("TextPlane");
+			plane.AddComponent<MeshRenderer>().material = new Material();
+			EZStorySlide slide = new EZStorySlide();
+			slide.Init(2f, string.Empty, graphics, plane, queue);
+			slide.BringIn();
+			// 1.5 s of fade in, 3 s shown, 1.5 s of fade out.
+			for (int frame = 0; frame < 10 * 30 && !slide.IsDone(); frame++)
+				slide.Update(2f, 1f / 30f);
+			Assert.True(slide.IsDone());
+		}
+	}
+
+	[Fact]
 	public void PathSearchOverNodesWithSeveralNeighboursKeepsToItsQueue()
 	{
 		using (Play play = new Play(false))

@@ -78,9 +78,13 @@ public class MenuTests
 		using (Play play = new Play())
 		{
 			Assert.Contains("text Question \"ARE YOU SURE?\"", play.Run("wait 3.5", "key Escape", "wait 0.5", "show"));
+			EZConfirmationWindow window = (EZConfirmationWindow)UnityEngine.Object.FindObjectOfType(typeof(EZConfirmationWindow));
 			string no = play.Run("tap No", "wait 0.5", "show");
 			Assert.DoesNotContain("ARE YOU SURE?", no);
+			Assert.Equal(1, window.Answere());
+			// The back key answers one past the last button.
 			Assert.DoesNotContain("ARE YOU SURE?", play.Run("key Escape", "wait 0.5", "key Escape", "wait 0.5", "show"));
+			Assert.Equal(2, window.Answere());
 			Assert.False(play.Runner.Quit);
 			Assert.Contains("Quit", play.Run("key Escape", "wait 0.5", "tap Yes", "wait 0.5"));
 			Assert.True(play.Runner.Quit);
