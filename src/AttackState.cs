@@ -47,9 +47,6 @@ public class AttackState : FSMState
             return;
         }
 
-        Vector3 ownLocation = this.transform.position;
-        ownLocation.y = 0.0f;
-
         if (!IsHit)
         {
             Vector3 toTarget = targetTransform.position - transform.position;

@@ -15,7 +15,7 @@ public class BulletClass
 		bulletObject = bullet;
 		// Bullets start inactive until Activate places them.
 		bulletObject.SetActiveRecursively(false);
-		speedObject = (SpeedObject)bullet.GetComponent<SpeedObject>();
+		speedObject = bullet.GetComponent<SpeedObject>();
 		speedObject.Init(type,index);
 
 	}

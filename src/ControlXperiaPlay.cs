@@ -82,8 +82,6 @@ internal class ControlXperiaPlay : ControllerBase
     {
         if (xperiaPlay.LeftStickDown)
         {
-            var lenght = xperiaPlay.LeftStickForce;
-
             // Movement eases in: speedLeft grows by 1.5 per second, so full force takes about 0.67
             // s of holding.
             speedLeft += acc * Time.deltaTime;
@@ -118,8 +116,6 @@ internal class ControlXperiaPlay : ControllerBase
 
         if (xperiaPlay.RightStickDown)
         {
-            var lenght = xperiaPlay.RightStickForce;
-
             // A negative dot means the stick swung past 90 degrees, so the aim speed restarts from
             // zero.
             var dot = Vector2.Dot(lastDirectionRight, xperiaPlay.RightStickDirection);
@@ -131,19 +127,19 @@ internal class ControlXperiaPlay : ControllerBase
             // The Acc setting scales the ramp linearly: a setting of 0 gives 0.2 per second and a
             // setting of 1 gives 2.0.
             speedRight += (0.2f + thumbsticks[(int)Options.Controls.PlayerAction.Rotation]
-                .GetData(ID, (int)Options.Controls.Thumbstick.Acc) * (2.0f - 0.2f)) * Time.deltaTime;
+                .GetData(ID, Options.Controls.Thumbstick.Acc) * (2.0f - 0.2f)) * Time.deltaTime;
             speedRight = Mathf.Min(
                 aimCurve.Interpolate(GetForce(xperiaPlay.RightStickForce * 1.1f,
                     thumbsticks[(int)Options.Controls.PlayerAction.Rotation]
-                        .GetData(ID, (int)Options.Controls.Thumbstick.Deadzone) * 0.2f)).y * 1.1f,
+                        .GetData(ID, Options.Controls.Thumbstick.Deadzone) * 0.2f)).y * 1.1f,
                 speedRight);
 
             _rotationVector = lastDirectionRight*speedRight;
             // The MaxX and MaxY settings map onto a multiplier from 50 to 300.
             _rotationVector.x *= 50.0f + thumbsticks[(int) Options.Controls.PlayerAction.Rotation]
-                .GetData(ID, (int) Options.Controls.Thumbstick.MaxX)*(300.0f - 50.0f);
+                .GetData(ID, Options.Controls.Thumbstick.MaxX)*(300.0f - 50.0f);
             _rotationVector.y *= 50.0f + thumbsticks[(int) Options.Controls.PlayerAction.Rotation]
-                .GetData(ID, (int) Options.Controls.Thumbstick.MaxY)*(300.0f - 50.0f);
+                .GetData(ID, Options.Controls.Thumbstick.MaxY)*(300.0f - 50.0f);
         }
         else
         {

@@ -22,8 +22,7 @@ class FileHelper
             {
                 string key = "DES_KEY_PLACEHOLDER";
                 byte[] keyArray = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-                DESCryptoServiceProvider des = null;
-                using (DESCryptoServiceProvider tdes = des = new DESCryptoServiceProvider())
+                using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
                 {
                     byte[] Key = System.Text.Encoding.UTF8.GetBytes(key.Substring(0, 8));
                     st = new CryptoStream(fsIn, des.CreateDecryptor(Key, keyArray), CryptoStreamMode.Read);
@@ -66,8 +65,7 @@ class FileHelper
                 {
                     string key = "DES_KEY_PLACEHOLDER";
                     byte[] keyArray = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-                    DESCryptoServiceProvider des = null;
-                    using (DESCryptoServiceProvider tdes = des = new DESCryptoServiceProvider())
+                    using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
                     {
                         byte[] Key = Encoding.UTF8.GetBytes(key.Substring(0, 8));
                         st = new CryptoStream(fsOut, des.CreateEncryptor(Key, keyArray), CryptoStreamMode.Write);

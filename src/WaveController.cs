@@ -151,7 +151,7 @@ public class WaveController : MonoBehaviour
 		_levelGlobalSettings.MooseHeadUsed = false;
 		
 		// Wraps after the boss wave at index 9 back to index 0, which starts a new round below.
-		_currentWave = (_currentWave += 1) % _waves.Length;
+		_currentWave = (_currentWave + 1) % _waves.Length;
 
 		wave = _waves[_currentWave];
 		wave.Start();
@@ -297,7 +297,7 @@ public class WaveController : MonoBehaviour
 			
 			_queuedEnemies--;
 			// The queue is a ring buffer of 20 slots; the head wraps to 0 after slot 19.
-			_queueStart 	= (_queueStart += 1) % _enemyQueue.Length;
+			_queueStart 	= (_queueStart + 1) % _enemyQueue.Length;
 		}
 		
 	}
