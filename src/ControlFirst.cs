@@ -44,15 +44,15 @@ class ControlFirst:ControllerBase
 		moveStick.Flags = EZJoystick.FlagTypes.FromTouch|EZJoystick.FlagTypes.DeadZone;
 		moveStick.Flags |= EZJoystick.FlagTypes.TapTimer;
 		// A sensitivity setting of 0 gives an allowed distance of 5, a setting of 1 gives 1.
-		moveStick.distanceAllowed = (1f - thumbsticks[0].GetData(ID,0))*4f + 1f;
+		moveStick.distanceAllowed = (1f - thumbsticks[(int)Options.Controls.PlayerAction.Movement].GetData(ID,0))*4f + 1f;
 		// The dead zone is half the stored setting, from 0 to 0.5.
-		moveStick.DeadZone = thumbsticks[0].GetData(ID,3)*0.5f;
+		moveStick.DeadZone = thumbsticks[(int)Options.Controls.PlayerAction.Movement].GetData(ID,Options.Controls.Thumbstick.Deadzone)*0.5f;
 		moveStick.gameObject.SetActiveRecursively(true);
 
 		// The aim stick copies the move stick's flags, so both use touch, dead zone and tap timer.
 		rotateStick.Flags = moveStick.Flags;
-		rotateStick.DeadZone = thumbsticks[1].GetData(ID,3)*0.5f;
-		rotateStick.distanceAllowed = (1f - thumbsticks[1].GetData(ID,0))*4f + 1f;
+		rotateStick.DeadZone = thumbsticks[(int)Options.Controls.PlayerAction.Rotation].GetData(ID,Options.Controls.Thumbstick.Deadzone)*0.5f;
+		rotateStick.distanceAllowed = (1f - thumbsticks[(int)Options.Controls.PlayerAction.Rotation].GetData(ID,0))*4f + 1f;
 		rotateStick.gameObject.SetActiveRecursively(true);
 	}	
 
@@ -88,8 +88,8 @@ class ControlFirst:ControllerBase
 			// gives 1.
 			_rotationVector = rotateStick.direction*aimCurve.Interpolate(rotateStick.force).y;
 			// Each axis is scaled from 50 to 300 by its sensitivity setting.
-			_rotationVector.x *= 50f + thumbsticks[1].GetData(ID,1)*250f;
-			_rotationVector.y *= 50f + thumbsticks[1].GetData(ID,2)*250f;
+			_rotationVector.x *= 50f + thumbsticks[(int)Options.Controls.PlayerAction.Rotation].GetData(ID,Options.Controls.Thumbstick.MaxX)*250f;
+			_rotationVector.y *= 50f + thumbsticks[(int)Options.Controls.PlayerAction.Rotation].GetData(ID,Options.Controls.Thumbstick.MaxY)*250f;
 		}
 		else
 		{

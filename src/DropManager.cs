@@ -63,8 +63,8 @@ public class DropManager : MonoBehaviour
         }
 
         largeHealthPack.Init((GameObject)Object.Instantiate(dropLargeHealth), DropTypes.LargeHealth, 0);
-        dropAmmoRifle.Init((GameObject)Object.Instantiate(drops[1]), DropTypes.DropRifleSpecial, 0);
-        dropAmmoGlock.Init((GameObject)Object.Instantiate(drops[0]), DropTypes.DropGlockSpecial, 0);
+        dropAmmoRifle.Init((GameObject)Object.Instantiate(drops[(int)DropTypes.AmmoRifle]), DropTypes.DropRifleSpecial, 0);
+        dropAmmoGlock.Init((GameObject)Object.Instantiate(drops[(int)DropTypes.AmmoGlock]), DropTypes.DropGlockSpecial, 0);
         dropKey.Init((GameObject)Object.Instantiate(key), DropTypes.DropKey, 0);
 
         Restart();
@@ -216,10 +216,10 @@ public class DropManager : MonoBehaviour
             failedDrops = 0;
 
             // Rifle ammo becomes glock ammo when the player has no rifle.
-            if (tempItem == 1 &&
+            if (tempItem == (int)DropTypes.AmmoRifle &&
                 !playerInformation.HaveWeapon(PlayerInformation.Weapon.Rifle))
             {
-                tempItem = 0;
+                tempItem = (int)DropTypes.AmmoGlock;
             }
 
             // At the cap a drop still counts as successful, but nothing appears.
@@ -251,9 +251,9 @@ public class DropManager : MonoBehaviour
                 break;
             default:
                 if (!playerInformation.HaveWeapon(PlayerInformation.Weapon.Rifle) &&
-                    tempItem == 1)
+                    tempItem == (int)DropTypes.AmmoRifle)
                 {
-                    tempItem = 0;
+                    tempItem = (int)DropTypes.AmmoGlock;
                 }
 
                 if (currentActive[tempItem] >= MaxActive)

@@ -37,9 +37,9 @@ public class EnemyManager : MonoBehaviour
 	/// </summary>
 	public void Restart()
 	{
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < (int)EnemyTypes.Count; i++)
 		{
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < BufferSpawnMax; j++)
 			{
 				InactivateEnemy(i,j);
 				
@@ -70,7 +70,7 @@ public class EnemyManager : MonoBehaviour
 	
 	public void Init()
 	{
-		StartupEnemyManager(5);
+		StartupEnemyManager((int)EnemyTypes.Count);
 	}
 	/// <summary>
 	/// Rows come from enemyPrefabs.Length, but shells are created only for the first enemyTypes
@@ -85,7 +85,7 @@ public class EnemyManager : MonoBehaviour
 		for (int i = 0; i < enemyTypes; i++)
 		{
 			// Create the buffer lengths of each enemy type
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < BufferSpawnMax; j++)
 			{
 				enemies[i,j] = new Enemy();	
 			}
@@ -175,7 +175,7 @@ public class EnemyManager : MonoBehaviour
 	
 	public void Cheat()
 	{
-		for (int j = 0; j < 5; j++)
+		for (int j = 0; j < (int)EnemyTypes.Count; j++)
 		{
 			for (int i = 0; i < BufferSpawnMax; i++)
 			{

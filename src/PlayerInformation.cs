@@ -588,11 +588,11 @@ public class PlayerInformation : MonoBehaviour
 	{
 		// Type codes used here: 2 small health, 4 large health, 5 Glock ammo, 6 rifle ammo, 7 key.
 		// Types 0 and 1 are handled in OnTriggerEnter.
-		if(type == 2 || type == 4)
+		if(type == (int)DropTypes.Health || type == (int)DropTypes.LargeHealth)
 		{
 			AddHealth (type);
 		}
-		else if(type == 5)
+		else if(type == (int)DropTypes.DropGlockSpecial)
 		{
 			if(container[(int)Weapon.Glock].AddDrop())
 			{
@@ -600,7 +600,7 @@ public class PlayerInformation : MonoBehaviour
 				dropManager.InactivateAmmoGlock();
 			}
 		}
-		else if(type == 6)
+		else if(type == (int)DropTypes.DropRifleSpecial)
 		{
 			if(container[(int)Weapon.Rifle].AddDrop())
 			{
@@ -608,7 +608,7 @@ public class PlayerInformation : MonoBehaviour
 				dropManager.InactivateAmmoRifle();
 			}
 		}
-		else if(type == 7)
+		else if(type == (int)DropTypes.DropKey)
 		{
 			PickupSpecial("KEY PICKED UP");
 			Key = 1;
@@ -622,7 +622,7 @@ public class PlayerInformation : MonoBehaviour
 		// Health pickups are ignored at full health, so the item stays in the world.
 		if(CurrentHealth < 100)
 		{
-			if(type == 2)
+			if(type == (int)DropTypes.Health)
 			{
 				CurrentHealth += 30;
 				CurrentHealth = Mathf.Min(CurrentHealth, 100);
