@@ -137,10 +137,10 @@ public class EZControlsPage : EZOptionsPage
 
         // The select button is only enabled when the shown scheme differs from the active one, and
         // is always disabled on Xperia Play.
-        bool hide = !(stearing == OptionsInstance.controls.CurrentStrearing);
+        bool enableSelect = !(stearing == OptionsInstance.controls.CurrentStrearing);
         if (LevelSpawnController.AndroidInputManagerInstance.IsXperiaPlay)
-            hide = false;
-        SetControlType.controlIsEnabled = hide;
+            enableSelect = false;
+        SetControlType.controlIsEnabled = enableSelect;
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ public class EZGameOverMenu
 		gameOverButton.controlIsEnabled = false;
 		
 		restart.AddInputDelegate(new EZInputDelegate(PressedRestart));
-		mainMenu.AddInputDelegate(new EZInputDelegate(PressedMainRestart));
+		mainMenu.AddInputDelegate(new EZInputDelegate(PressedMainMenu));
 		// These values are placeholders. Show overwrites the points and kills.
 		playerName.Text = "Private Higgins";
 		pointText.Text = "00000000";
@@ -117,7 +117,7 @@ public class EZGameOverMenu
 			LevelSpawnController.GlobalLevelInstance.StartLoadingScreen(null);
 		}
 	}
-	private void PressedMainRestart(ref POINTER_INFO ptr)
+	private void PressedMainMenu(ref POINTER_INFO ptr)
 	{
 		if (LevelSpawnController.GlobalLevelInstance.ShowLoadingScreen)
 		{

@@ -21,7 +21,7 @@ public class EZGuiStory : MonoBehaviour
 	UnityEngine.Color color;
 	
 	// Amount of slides
-	const int CurrentStory = 5;
+	const int SlideCount = 5;
 	
 	float fadeInTimer = 0.0f;
 	float alpha = 0.0f;
@@ -29,18 +29,18 @@ public class EZGuiStory : MonoBehaviour
 	EZLoadingScreen loadingScreen = null;
 	GameObject player;
 	
-	EZStorySlide[] storySlide = new EZStorySlide[CurrentStory];
+	EZStorySlide[] storySlide = new EZStorySlide[SlideCount];
 	
-	string[] storyText = new string[CurrentStory];
-	float[] timerText = new float[CurrentStory];
+	string[] storyText = new string[SlideCount];
+	float[] timerText = new float[SlideCount];
 	
 	/// <summary>
-	/// This must hold CurrentStory transforms, each with a Background child and a
+	/// This must hold SlideCount transforms, each with a Background child and a
 	/// Container/TextPlane child.
 	/// </summary>
-	public Transform[] slideContainer = new Transform[CurrentStory];
+	public Transform[] slideContainer = new Transform[SlideCount];
 	
-	UIButton[] slides = new UIButton[CurrentStory];
+	UIButton[] slides = new UIButton[SlideCount];
 	
 	int currentSlide = -1;
 	
@@ -77,7 +77,7 @@ public class EZGuiStory : MonoBehaviour
 		timerText[4] = 6.6f;
 
 		
-		for (int i = 0; i < CurrentStory; ++i)
+		for (int i = 0; i < SlideCount; ++i)
 		{
 			storySlide[i] = new EZStorySlide();
 			slides[i] = slideContainer[i].gameObject.transform.FindChild("Background").gameObject.GetComponent<UIButton>();
@@ -136,7 +136,7 @@ public class EZGuiStory : MonoBehaviour
 		currentSlide++;
 		// Once skipped, Switch ends the story at the next slide change and brings in no further
 		// slides.
-		if (currentSlide > CurrentStory-1 || skipStory == true)
+		if (currentSlide > SlideCount-1 || skipStory == true)
 		{
 			player.active = true;
 			

@@ -21,7 +21,7 @@ public class EZPauseMenu
 	
 	// Global variables
 	private AudioSource clickButton;
-	private bool currentStatus;
+	private bool paused;
 	private bool visible;
 	
 	/// <summary>
@@ -80,7 +80,7 @@ public class EZPauseMenu
 	/// </summary>
 	public void Restart()
 	{
-		currentStatus = false;
+		paused = false;
 		player.active = true;
 		LevelSpawnController.PauseControllerInstance.Pause( false );
 		containerPauseMenu.enabled = false;
@@ -168,14 +168,14 @@ public class EZPauseMenu
 	}
 	
 	/// <summary>
-	/// Toggles pause. currentStatus, not visible, decides the direction.
+	/// Toggles pause. The paused flag, not visibility, decides the direction.
 	/// </summary>
 	public void Use()
 	{
-		if ( currentStatus )
+		if ( paused )
 		{
 			// End pause, clear pause, etc
-			currentStatus = false;
+			paused = false;
 			player.active = true;
 			LevelSpawnController.PauseControllerInstance.Pause( false );
 			
@@ -187,7 +187,7 @@ public class EZPauseMenu
 		else
 		{
 			containerPauseMenu.enabled = true;
-			currentStatus = true;
+			paused = true;
 			player.active = false;
 			LevelSpawnController.PauseControllerInstance.Pause( true );
 			LevelSpawnController.AudioControllerInstance.StartFade( false, 0.33f );

@@ -18,7 +18,7 @@ public class EZStorySlide
 	private float fadeInTimer;
 	private float alpha;
 	private float textSpeed;
-	private float textTempSpeed;
+	private float textElapsed;
 	
 	private string slideText;
 	private Renderer textBackgroundRenderer;
@@ -27,7 +27,7 @@ public class EZStorySlide
 	
 	private float waitToSeeStory;
 	
-	private int sumText;
+	private int textLength;
 	private SlideState current;
 	
 	private UIButton slideGraphics;
@@ -51,8 +51,8 @@ public class EZStorySlide
 		slideText = text;
 		
 		// Used as the character count and also as the time value when the text is skipped.
-		sumText = text.Length;
-		textTempSpeed = 0.0f;
+		textLength = text.Length;
+		textElapsed = 0.0f;
 		waitToSeeStory = 3.0f;
 		
 		current = SlideState.FadeIn;
@@ -197,22 +197,22 @@ public class EZStorySlide
 					// Setting elapsed time to the character count makes the ratio at least the
 					// whole text, given a speed of 1 second or less. Example: 40 characters with
 					// speed 1 gives all 40.
-					textTempSpeed = sumText;
+					textElapsed = textLength;
 					playerHasTouched = false;
 				}
 
-				textTempSpeed += timeDelta;
+				textElapsed += timeDelta;
 				
 				// textSpeed is the seconds to type the full text. Example: speed 4, 1 second
 				// elapsed, 40 characters gives 10 characters.
-				int iNumChars = (int)(textTempSpeed / textSpeed * sumText);
+				int iNumChars = (int)(textElapsed / textSpeed * textLength);
 	
 				// textHasPrinted is set only when the count goes past the length, so the final
 				// frame clamps it to the full string. An empty text has nothing to type.
-				if ( iNumChars > sumText || sumText == 0 )
+				if ( iNumChars > textLength || textLength == 0 )
 				{
 					textHasPrinted = true;
-					iNumChars = sumText;
+					iNumChars = textLength;
 				}
 				
 				string word = slideText.Substring( 0, iNumChars );
