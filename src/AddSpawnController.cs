@@ -31,31 +31,31 @@ internal class AddSpawnController : MonoBehaviour
         {
             return -1;
         }
-        int corePoints = 0;
-        int[] corePointIndices = new int[5];
+        int candidateCount = 0;
+        int[] candidateIndices = new int[5];
         for (int i = 0; i < _spawnPositions.Length; i++)
         {
             if (_spawnPositions[i].room == room)
             {
-                if(corePoints >= corePointIndices.Length)
+                if(candidateCount >= candidateIndices.Length)
                 {
                     break;
                 }
-                corePointIndices[corePoints] = i;
-                corePoints++;
+                candidateIndices[candidateCount] = i;
+                candidateCount++;
             }
         }
-        if (corePoints <= 0)
+        if (candidateCount <= 0)
         {
             return -1;
         }
-        int pickIndex = UnityEngine.Random.Range(0, corePoints);
-        int spawnIndex = corePointIndices[pickIndex];
+        int pickIndex = UnityEngine.Random.Range(0, candidateCount);
+        int spawnIndex = candidateIndices[pickIndex];
         // A pick that matches the last position moves to the next candidate. With a single
         // candidate, that position is still reused.
         if (spawnIndex == this._lastSpawnPositionID)
         {
-            spawnIndex = corePointIndices[(++pickIndex) % corePoints];
+            spawnIndex = candidateIndices[(++pickIndex) % candidateCount];
         }
         this._lastSpawnPositionID = spawnIndex;
         direction = _spawnPositions[spawnIndex].direction;

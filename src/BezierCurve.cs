@@ -26,8 +26,8 @@ public class BezierCurve
     {
         coefficients = new int[controlPoints.Length];
         ulong n = (ulong)controlPoints.Length - 1;
-        ulong num = (ulong)controlPoints.Length;
-        for (ulong i = 0; i < num; i++)
+        ulong count = (ulong)controlPoints.Length;
+        for (ulong i = 0; i < count; i++)
         {
             ulong f = Fac(n);
             ulong i_f = Fac(i);

@@ -3,7 +3,7 @@
 /// </summary>
 public class BossNotSeePlayerTransition : BossSeePlayerTransition
 {
-	public BossNotSeePlayerTransition(string fromString, string toString) : base(fromString, toString)
+	public BossNotSeePlayerTransition(string fromState, string toState) : base(fromState, toState)
 	{
 		
 	}

@@ -82,9 +82,9 @@ public class BossSpawnState : FSMState
     private void Show(bool show)
     {
         
-        Renderer[] renderits = gameObject.GetComponentsInChildren<Renderer>();
+        Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
         
-        foreach (Renderer ren in renderits)
+        foreach (Renderer ren in renderers)
         {
             // Renderers named "larv" are left alone so larvae shown on the boss keep their own
             // visibility.

@@ -100,16 +100,16 @@ internal class ControlXperiaPlay : ControllerBase
 
             // With the left stick released, any other direction input moves at full force with no
             // ramp.
-            Vector2 temporary = xperiaPlay.AnalogStickDirection;
+            Vector2 analogDirection = xperiaPlay.AnalogStickDirection;
 
-            if (temporary.sqrMagnitude == 0)
+            if (analogDirection.sqrMagnitude == 0)
             {
                 _movementDirection = Vector2.zero;
                 _movementForce = 0;
             }
             else
             {
-                _movementDirection = temporary;
+                _movementDirection = analogDirection;
                 _movementForce = 1;
             }
         }

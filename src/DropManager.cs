@@ -29,7 +29,7 @@ public class DropManager : MonoBehaviour
     private Drop dropAmmoGlock = new Drop();
     private Drop dropKey = new Drop();
 
-    private float dropTemp;
+    private float dropRate;
     private int currentWave;
     private int droppedItems;
 	private int currentDropped;
@@ -78,7 +78,7 @@ public class DropManager : MonoBehaviour
         dropTries = 0;
         failedDrops = 0;
         dropModifier = 0;
-        dropTemp = DropRateStart;
+        dropRate = DropRateStart;
         GenerateNewDropList();
 
         for (int i = 0; i < currentActive.Length; i++)
@@ -147,7 +147,7 @@ public class DropManager : MonoBehaviour
     public void RestartWaves()
     {
         // Unlike Restart, this resets the rate to 70 and keeps dropModifier.
-        dropTemp = 70;
+        dropRate = 70;
 		currentDropped = 0;
         dropTries = 0;
 		GenerateNewDropList();
@@ -185,23 +185,23 @@ public class DropManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Rolls 0..99 against dropTemp plus 5 per increase above 1 plus dropModifier. For example,
-    /// dropTemp 50, increase 3 and modifier 20 give a threshold of 80, so 80 of the 100 rolls drop.
+    /// Rolls 0..99 against dropRate plus 5 per increase above 1 plus dropModifier. For example,
+    /// dropRate 50, increase 3 and modifier 20 give a threshold of 80, so 80 of the 100 rolls drop.
     /// The modifier grows by 10 on every call that passes the ratio test and clears on a successful
     /// drop.
     /// </summary>
     public void Drop(Vector3 dropPosition, int increase)
     {
-        int tempDrop = Random.Range(0, 100);
-        var tempMod = (float) currentDropped/(float)Mathf.Max(1, dropTries) * 100f;
-        if (tempMod < dropTemp)
+        int roll = Random.Range(0, 100);
+        var dropPercent = (float) currentDropped/(float)Mathf.Max(1, dropTries) * 100f;
+        if (dropPercent < dropRate)
         {
             dropModifier += 10;
         }
         
-        int tempValue = (int)dropTemp + Mathf.Max(0,(increase - 1) * 5) + dropModifier;
+        int threshold = (int)dropRate + Mathf.Max(0,(increase - 1) * 5) + dropModifier;
 
-        if (tempDrop < tempValue && tempMod < dropTemp)
+        if (roll < threshold && dropPercent < dropRate)
         {
             currentDropped++;
             // Refills the bag once every entry has been handed out.
@@ -209,23 +209,23 @@ public class DropManager : MonoBehaviour
             {
 				GenerateNewDropList();
             }
-            int tempItem = dropList[droppedItems];
+            int itemType = dropList[droppedItems];
             droppedItems++;
             dropModifier = 0;
 
             failedDrops = 0;
 
             // Rifle ammo becomes glock ammo when the player has no rifle.
-            if (tempItem == (int)DropTypes.AmmoRifle &&
+            if (itemType == (int)DropTypes.AmmoRifle &&
                 !playerInformation.HaveWeapon(PlayerInformation.Weapon.Rifle))
             {
-                tempItem = (int)DropTypes.AmmoGlock;
+                itemType = (int)DropTypes.AmmoGlock;
             }
 
             // At the cap a drop still counts as successful, but nothing appears.
-            if (currentActive[tempItem] < MaxActive)
+            if (currentActive[itemType] < MaxActive)
             {
-                dropItems[tempItem, currentActive[tempItem]++].Activate(dropPosition);
+                dropItems[itemType, currentActive[itemType]++].Activate(dropPosition);
             }
         }
         else
@@ -242,26 +242,26 @@ public class DropManager : MonoBehaviour
     /// </summary>
     public void ForceDrop(DropTypes type, Vector3 position)
     {
-        int tempItem = (int)type;
+        int itemType = (int)type;
 
-        switch (tempItem)
+        switch (itemType)
         {
             case (int) DropTypes.DropKey:
                 dropKey.Activate(position);
                 break;
             default:
                 if (!playerInformation.HaveWeapon(PlayerInformation.Weapon.Rifle) &&
-                    tempItem == (int)DropTypes.AmmoRifle)
+                    itemType == (int)DropTypes.AmmoRifle)
                 {
-                    tempItem = (int)DropTypes.AmmoGlock;
+                    itemType = (int)DropTypes.AmmoGlock;
                 }
 
-                if (currentActive[tempItem] >= MaxActive)
+                if (currentActive[itemType] >= MaxActive)
                 {
                     break;
                 }
                 
-                dropItems[tempItem, currentActive[tempItem]++].Activate(position);
+                dropItems[itemType, currentActive[itemType]++].Activate(position);
                 break;
         }
     }
@@ -327,9 +327,9 @@ public class DropManager : MonoBehaviour
 			currentDropped = 0;
 	        dropTries = 0;
             dropModifier = 0;
-            dropTemp -= dropRateWave;
+            dropRate -= dropRateWave;
 
-            dropTemp = Mathf.Max(dropTemp, 30);
+            dropRate = Mathf.Max(dropRate, 30);
         }
     }
 }

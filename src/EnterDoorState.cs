@@ -12,7 +12,7 @@ public class EnterDoorState : FSMState
     private float doorTimer = 2.0f;
     private float startWalkTimer = 0.7f;
 
-    private float checkDoorActive;
+    private float doorHitTimer;
 
     private bool canWalkIn;
     private bool walkCloser;
@@ -24,7 +24,7 @@ public class EnterDoorState : FSMState
         this.enemyTransform = gameObject.transform;
         this.enemyRigidbody = gameObject.rigidbody;
 
-        this.checkDoorActive = 0.0f;
+        this.doorHitTimer = 0.0f;
     }
 
     public override void Load()
@@ -56,20 +56,20 @@ public class EnterDoorState : FSMState
 
         if (!this.canWalkIn)
         {
-            checkDoorActive -= timeDelta;
+            doorHitTimer -= timeDelta;
 
-            if (checkDoorActive < 0.0f)
+            if (doorHitTimer < 0.0f)
             {
                 // The door is hit once per attack swing: each new swing sets the delay to 0.5
                 // seconds, then this parks it again.
-                checkDoorActive = float.MaxValue;
+                doorHitTimer = float.MaxValue;
                 this.canWalkIn = !MyKnowledgeBase.MyDoor.DoorActive;
                 MyKnowledgeBase.MyDoor.IsHitByEnemy();
             }
 
             if (!this.enemyAnimation.IsPlaying("attack"))
             {
-                checkDoorActive = 0.5f;
+                doorHitTimer = 0.5f;
                 this.enemyAnimation.Play("attack", PlayMode.StopAll);
             }
 

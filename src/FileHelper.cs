@@ -21,11 +21,11 @@ class FileHelper
             if (decrypt)
             {
                 string key = "DES_KEY_PLACEHOLDER";
-                byte[] keyArray = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+                byte[] iv = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
                 using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
                 {
                     byte[] Key = System.Text.Encoding.UTF8.GetBytes(key.Substring(0, 8));
-                    st = new CryptoStream(fsIn, des.CreateDecryptor(Key, keyArray), CryptoStreamMode.Read);
+                    st = new CryptoStream(fsIn, des.CreateDecryptor(Key, iv), CryptoStreamMode.Read);
                 }
             }
             else
@@ -64,11 +64,11 @@ class FileHelper
                 if (encrypt)
                 {
                     string key = "DES_KEY_PLACEHOLDER";
-                    byte[] keyArray = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+                    byte[] iv = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
                     using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
                     {
                         byte[] Key = Encoding.UTF8.GetBytes(key.Substring(0, 8));
-                        st = new CryptoStream(fsOut, des.CreateEncryptor(Key, keyArray), CryptoStreamMode.Write);
+                        st = new CryptoStream(fsOut, des.CreateEncryptor(Key, iv), CryptoStreamMode.Write);
                     }
                 }
                 else

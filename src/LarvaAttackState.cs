@@ -12,7 +12,7 @@ public class LarvaAttackState : FSMState
 
     private PlayerInformation playerInformation;
 
-    private float getNewSoundID;
+    private float newSoundTimer;
 
     /// <summary>
     /// Must be set from outside before Update runs; it is not loaded here.
@@ -23,7 +23,7 @@ public class LarvaAttackState : FSMState
     {
         this.Restart();
 
-        this.getNewSoundID = 0.3f;
+        this.newSoundTimer = 0.3f;
 
         this.transform = this.gameObject.transform;
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
@@ -70,7 +70,7 @@ public class LarvaAttackState : FSMState
 
             if (toTarget.magnitude > 1.8f)
             {
-                this.getNewSoundID -= timeDelta;
+                this.newSoundTimer -= timeDelta;
 
                 // The target pull is weighted twice the avoidance push; UpdatePosition normalises
                 // the sum, so only the direction changes.
@@ -79,9 +79,9 @@ public class LarvaAttackState : FSMState
 
                 this.UpdatePosition(toTarget, timeDelta);
 
-                if (this.getNewSoundID < 0.0f)
+                if (this.newSoundTimer < 0.0f)
                 {
-                    this.getNewSoundID = 2.5f;
+                    this.newSoundTimer = 2.5f;
                 }
 
                 if (!this.enemyAnimation.isPlaying)

@@ -91,10 +91,10 @@ public class LarvaeController {
 		{
 			return false;
 		}
-		ListObject l2 = larva.GetComponent<ListObject>();
+		ListObject listObject = larva.GetComponent<ListObject>();
 		// This overwrites the index given at Initialize, turning it into the drop selector read at
 		// death.
-		l2.Index = dropHealth ? 1 : 0;
+		listObject.Index = dropHealth ? 1 : 0;
 		larva.SetActiveRecursively(true);
 		ShowLarva(larva, true);
 		// Each spawned larva adds one to the wave's displayed enemy total.

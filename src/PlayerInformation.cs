@@ -391,8 +391,8 @@ public class PlayerInformation : MonoBehaviour
 		if(ptr.evt == POINTER_INFO.INPUT_EVENT.DRAG)
 		{
 			float direction = ptr.devicePos.x - ptr.origPos.x;
-			bool openMenu = (Vector3.Distance(ptr.origPos, ptr.devicePos) > 10f);
-			if(openMenu)
+			bool longDrag = (Vector3.Distance(ptr.origPos, ptr.devicePos) > 10f);
+			if(longDrag)
 			{
 				if(direction < 0.0f)
 					direction = -1f;

@@ -12,7 +12,7 @@ public class SpeedObject : MonoBehaviour {
 	private ListObject listObject;
 
 	private bool loaded = false;
-	private Transform gunTransform;
+	private Transform bulletTransform;
 
 	void Start()
 	{
@@ -21,7 +21,7 @@ public class SpeedObject : MonoBehaviour {
 			loaded = true;
 			listObject = gameObject.GetComponent<ListObject>();
 			bTimeToLive = bLife;
-			gunTransform = gameObject.transform;
+			bulletTransform = gameObject.transform;
 		}
 	}
 	
@@ -39,8 +39,8 @@ public class SpeedObject : MonoBehaviour {
 	{
 		bDirection = direction;
 		// Spawns 3 units behind the given position along the direction of travel.
-		gunTransform.position = position - direction * 3.0f;
-		gunTransform.forward = direction;
+		bulletTransform.position = position - direction * 3.0f;
+		bulletTransform.forward = direction;
 	}
 	
 	public void Reset()
