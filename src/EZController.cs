@@ -41,48 +41,48 @@ public class EZFirstController : EZControllerBase
     /// Hides (true) or shows (false) the left slider group by moving it 1000 units away or back;
     /// the early return keeps repeated calls from shifting it twice.
     /// </summary>
-    void HideLeftStick(bool result)
+    void HideLeftStick(bool hide)
     {
-        if (leftHidden == result)
+        if (leftHidden == hide)
             return;
-        leftHidden = result;
+        leftHidden = hide;
 
         for (int i = 0; i < LeftSliders.Length; ++i)
-            if(result == false)
+            if(hide == false)
                 LeftSliders[i].gameObject.transform.position -= new Vector3(1000f, 1000f, 1000f); 
             else
                 LeftSliders[i].gameObject.transform.position += new Vector3(1000f, 1000f, 1000f); 
         for (int i = 0; i < LeftTexts.Length; ++i)
-            if (result == false)
+            if (hide == false)
                 LeftTexts[i].gameObject.transform.position -= new Vector3(1000f, 1000f, 1000f); 
             else
                 LeftTexts[i].gameObject.transform.position += new Vector3(1000f, 1000f, 1000f); 
 
         // A hidden group leaves its own stick button enabled so it can be tapped to bring the
         // group back, and disables the other button.
-        LStick.controlIsEnabled = result;
-        RStick.controlIsEnabled = !result;
+        LStick.controlIsEnabled = hide;
+        RStick.controlIsEnabled = !hide;
     }
 
-    void HideRightStick(bool result)
+    void HideRightStick(bool hide)
     {
-        if (rightHidden == result)
+        if (rightHidden == hide)
             return;
-        rightHidden = result;
+        rightHidden = hide;
 
         for(int i = 0; i < RightSliders.Length; ++i)
-            if (result == false)
+            if (hide == false)
                 RightSliders[i].gameObject.transform.position -= new Vector3(1000f, 1000f, 1000f); 
             else
                 RightSliders[i].gameObject.transform.position += new Vector3(1000f, 1000f, 1000f); 
         for(int i = 0; i < RightTexts.Length; ++i)
-            if (result == false)
+            if (hide == false)
                 RightTexts[i].gameObject.transform.position -= new Vector3(1000f, 1000f, 1000f); 
             else
                 RightTexts[i].gameObject.transform.position += new Vector3(1000f, 1000f, 1000f);
 
-        LStick.controlIsEnabled = !result;
-        RStick.controlIsEnabled = result;
+        LStick.controlIsEnabled = !hide;
+        RStick.controlIsEnabled = hide;
     }
 
     /// <summary>
@@ -161,10 +161,10 @@ public class EZFirstController : EZControllerBase
     /// On show, sliders are loaded and the right group is displayed with the left one hidden; on
     /// hide, both groups are restored to their normal positions.
     /// </summary>
-    public override void Hide(bool result)
+    public override void Hide(bool hide)
     {
-        base.Hide(result);
-        if(result == false)
+        base.Hide(hide);
+        if(hide == false)
         {
             GetData();
             HideLeftStick(true);
@@ -221,10 +221,10 @@ public class EZXperiaController : EZControllerBase
         base.ResetToDefault();
         GetData();
     }
-    public override void Hide(bool result)
+    public override void Hide(bool hide)
     {
-        base.Hide(result);
-        if(result == false)
+        base.Hide(hide);
+        if(hide == false)
         {
             GetData();
         }

@@ -23,18 +23,18 @@ public class EZControllerBase : MonoBehaviour
 		gameObject.SetActiveRecursively( false );
 	}
 	
-	public virtual void Hide( bool result )
+	public virtual void Hide( bool hide )
 	{
-		gameObject.SetActiveRecursively( !result );
+		gameObject.SetActiveRecursively( !hide );
 		
 		for ( int i = 0; i < PlacementContainers.Length; ++i )
 		{
-			PlacementContainers[i].active = !result;
+			PlacementContainers[i].active = !hide;
 		}
 		
 		// The panel transition only runs when showing, after reactivation, since an inactive panel
 		// would not animate.
-		if ( !result )
+		if ( !hide )
 		{
 			_panel.StartTransition( UIPanelManager.SHOW_MODE.BringInForward );
 		}
