@@ -261,8 +261,9 @@ public class Runner
 	void World(string tag)
 	{
 		GameObject[] found = GameObject.FindGameObjectsWithTag(tag);
-		if (found.Length == 0 && GameObject.Find(tag) != null)
-			found = new[] { GameObject.Find(tag) };
+		GameObject named = found.Length == 0 ? GameObject.Find(tag) : null;
+		if (named != null)
+			found = new[] { named };
 		foreach (GameObject go in found)
 		{
 			string state = go.transform.localScale != Vector3.one ? " scale " + go.transform.localScale : string.Empty;
